@@ -1,0 +1,8 @@
+namespace ZaldeRix.Core.Faq
+{
+    public enum FaqKind
+    {
+        Tour,
+        Guide,
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZaldeRix.Core.Localization
+{
+    public enum LanguageFileAction
+    {
+        UseDisk,
+        RefreshFromMaster,
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZaldeRix.Core.Models
+{
+    public enum ProjectIconSource
+    {
+        Builtin,
+        Custom,
+    }
+}

@@ -1,0 +1,13 @@
+namespace ZaldeRix.Core.Models
+{
+    public enum PromptSource
+    {
+        Send,
+        AttachFile,
+        AttachLatestFile,
+        SetAgent,
+        CustomCommand,
+        Restart,
+        Scheduled,
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZaldeRix.Core.Models
+{
+    public enum RecurrenceKind
+    {
+        None,
+        Daily,
+        Weekly,
+    }
+}

@@ -1,0 +1,12 @@
+namespace ZaldeRix.Core.Models
+{
+    public enum ScheduledEntryStatus
+    {
+        Pending,
+        Fired,
+        Expired,
+        Cancelled,
+        Failed,
+        Scheduled,
+    }
+}

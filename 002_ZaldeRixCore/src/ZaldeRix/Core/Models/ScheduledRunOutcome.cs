@@ -1,0 +1,10 @@
+namespace ZaldeRix.Core.Models
+{
+    public enum ScheduledRunOutcome
+    {
+        Running,
+        Completed,
+        Failed,
+        TimedOut,
+    }
+}

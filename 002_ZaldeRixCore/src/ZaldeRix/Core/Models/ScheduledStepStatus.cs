@@ -1,0 +1,12 @@
+namespace ZaldeRix.Core.Models
+{
+    public enum ScheduledStepStatus
+    {
+        Pending,
+        Sent,
+        Working,
+        Completed,
+        Stuck,
+        Failed,
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZaldeRix.Core.Models
+{
+    public enum ScheduledTriggerKind
+    {
+        Online,
+        Alive,
+        Crypt,
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZaldeRix.Core.Models
+{
+    public enum StuckAction
+    {
+        Nudge,
+        Kill,
+        MarkAndLeaveAlone,
+    }
+}

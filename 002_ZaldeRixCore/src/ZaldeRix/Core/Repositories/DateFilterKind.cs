@@ -1,0 +1,10 @@
+namespace ZaldeRix.Core.Repositories
+{
+    public enum DateFilterKind
+    {
+        None,
+        On,
+        Before,
+        After,
+    }
+}

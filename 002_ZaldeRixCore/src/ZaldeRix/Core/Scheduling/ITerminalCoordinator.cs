@@ -1,0 +1,11 @@
+using System;
+
+namespace ZaldeRix.Core.Scheduling
+{
+    public interface ITerminalCoordinator
+    {
+        ITerminalHandle OpenChainTerminal(Guid projectId);
+        ITerminalHandle GetExistingChainTerminal(Guid projectId);
+        ITerminalHandle PinnedTerminal { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZaldeRix.Core.Search
+{
+    public enum SearchResultType
+    {
+        Note,
+        Prompt,
+    }
+}

@@ -1,0 +1,11 @@
+namespace ZaldeRix.Core.Shortcuts
+{
+    public enum ShortcutProblem
+    {
+        None,
+        NeedsModifier,
+        ReservedByEditing,
+        SystemKey,
+        AltGrCharacters,
+    }
+}

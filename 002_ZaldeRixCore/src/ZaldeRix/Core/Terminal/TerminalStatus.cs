@@ -1,0 +1,11 @@
+namespace ZaldeRix.Core.Terminal
+{
+    public enum TerminalStatus
+    {
+        Idle,
+        Working,
+        WaitingForUser,
+        BackgroundActive,
+        Error,
+    }
+}

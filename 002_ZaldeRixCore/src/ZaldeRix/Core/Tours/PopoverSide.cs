@@ -1,0 +1,4 @@
+namespace ZaldeRix.Core.Tours
+{
+    public enum PopoverSide { None, Bottom, Top, Right, Left }
+}

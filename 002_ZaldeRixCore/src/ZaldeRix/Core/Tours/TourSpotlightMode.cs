@@ -1,0 +1,9 @@
+namespace ZaldeRix.Core.Tours
+{
+    public enum TourSpotlightMode
+    {
+        Neutral,
+        Click,
+        Look,
+    }
+}

@@ -1,0 +1,13 @@
+namespace ZaldeRix.Core.Tours
+{
+    public enum TourState
+    {
+        NotStarted,
+        StartNotice,
+        Remedy,
+        ShowingStep,
+        LostTarget,
+        Completed,
+        Exited,
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZaldeRix.App.CustomControls.EmptyState
+{
+    public enum EmptyStateKind
+    {
+        None,
+        NothingYet,
+        NoMatches,
+    }
+}

@@ -1,0 +1,36 @@
+namespace ZaldeRix.App.CustomControls.Toast
+{
+    /// <summary>
+    /// Which animation a toast plays when it appears and disappears.
+    /// </summary>
+    public enum ToastAnimation
+    {
+        Fade,
+        SlideDown,
+        SlideUp,
+        SlideLeft,
+        SlideRight,
+        SlideInOffscreen,
+        Default
+    }
+
+    /// <summary>
+    /// Vertical position of a toast.
+    /// </summary>
+    public enum VerticalPosition
+    {
+        Top,
+        Center,
+        Bottom
+    }
+
+    /// <summary>
+    /// Horizontal position of a toast.
+    /// </summary>
+    public enum HorizontalPosition
+    {
+        Left,
+        Center,
+        Right
+    }
+}
