@@ -14,6 +14,9 @@ namespace ZaldeRix.Core.Shortcuts
         /// <summary>Plain Alt with a key that the system reserves for the window itself.</summary>
         SystemKey,
         /// <summary>Plain Ctrl with one of the standard editing keys that Windows Forms builds in on its own.</summary>
-        ReservedByEditing
+        ReservedByEditing,
+        Reserved = ReservedByEditing,
+        SystemReserved = SystemKey,
+        AltGr = AltGrCharacters
     }
 }

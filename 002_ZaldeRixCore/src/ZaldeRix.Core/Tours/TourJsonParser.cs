@@ -360,6 +360,12 @@ namespace ZaldeRix.Core.Tours
             }
         }
 
+        // The names under which GuideJsonParser, which shares this format, calls the members above.
+        internal static readonly string FieldId = cv.dk.s(), FieldCategory = cv.dk.K();
+        internal static string RequireIdentifier(JObject o, string path, List<string> problems) => TourId(o, path, problems);
+        internal static string RequireString(JObject o, string key, bool required, string path, List<string> problems) => String(o, key, required, path, problems);
+        internal static void WarnUnknownFields(JObject o, string[] allowed, string path, List<string> problems) => Unknown(o, allowed, path, problems);
+
         private static readonly Regex IdPattern = new Regex(cv.dk.BC(),
             RegexOptions.Compiled);
 

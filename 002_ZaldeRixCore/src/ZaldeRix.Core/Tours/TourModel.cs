@@ -8,6 +8,8 @@ namespace ZaldeRix.Core.Tours
     {
         public const string StartStepId = "start";
 
+        public const string StartId = StartStepId;
+
         public static string TourTitle(string tourId) => "tour." + tourId + ".title";
 
         public static string TourSummary(string tourId) => "tour." + tourId + ".summary";

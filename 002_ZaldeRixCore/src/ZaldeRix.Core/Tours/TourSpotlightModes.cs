@@ -17,7 +17,13 @@ namespace ZaldeRix.Core.Tours
         /// Like <see cref="Look"/>, plus a keyhole through which the target stays visible and
         /// operable. Only ever combined with <see cref="TourView.IsInteractive"/>.
         /// </summary>
-        Click
+        Click,
+
+        None = Neutral,
+        Modal = Click,
+        Simulated = Click,
+        Info = Look,
+        RealArea = Look
     }
 
     public static class TourSpotlightModes

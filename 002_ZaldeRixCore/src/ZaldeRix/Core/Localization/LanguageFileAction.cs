@@ -4,5 +4,6 @@ namespace ZaldeRix.Core.Localization
     {
         UseDisk,
         RefreshFromMaster,
+        Keep = UseDisk,
     }
 }

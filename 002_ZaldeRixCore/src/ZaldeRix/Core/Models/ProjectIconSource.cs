@@ -4,5 +4,7 @@ namespace ZaldeRix.Core.Models
     {
         Builtin,
         Custom,
+        Gallery = Builtin,
+        External = Custom,
     }
 }

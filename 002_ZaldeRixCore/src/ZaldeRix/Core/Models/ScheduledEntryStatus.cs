@@ -8,5 +8,7 @@ namespace ZaldeRix.Core.Models
         Cancelled,
         Failed,
         Scheduled,
+        SystemReady,
+        Completed,
     }
 }

@@ -5,5 +5,6 @@ namespace ZaldeRix.Core.Models
         Online,
         Alive,
         Crypt,
+        Once = Online,
     }
 }

@@ -5,5 +5,7 @@ namespace ZaldeRix.Core.Models
         Nudge,
         Kill,
         MarkAndLeaveAlone,
+        MarkStuckAndLeave = MarkAndLeaveAlone,
+        MarkAndLeave = MarkAndLeaveAlone,
     }
 }

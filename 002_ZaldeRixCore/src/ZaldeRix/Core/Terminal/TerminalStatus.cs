@@ -7,5 +7,10 @@ namespace ZaldeRix.Core.Terminal
         WaitingForUser,
         BackgroundActive,
         Error,
+        Completed,
+        Online = Idle,
+        Waiting = WaitingForUser,
+        WaitingForPermission = WaitingForUser,
+        WaitingForInput = WaitingForUser,
     }
 }

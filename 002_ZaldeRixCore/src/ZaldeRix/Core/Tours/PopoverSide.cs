@@ -1,4 +1,4 @@
 namespace ZaldeRix.Core.Tours
 {
-    public enum PopoverSide { None, Bottom, Top, Right, Left }
+    public enum PopoverSide { None, Bottom, Top, Right, Left, Below = Bottom, Above = Top }
 }

@@ -9,5 +9,8 @@ namespace ZaldeRix.Core.Tours
         LostTarget,
         Completed,
         Exited,
+        Idle = NotStarted,
+        AwaitingStartNotice = StartNotice,
+        FaultPause = LostTarget,
     }
 }
