@@ -140,9 +140,9 @@ ALTER TABLE notes ADD COLUMN IsPinned INTEGER NOT NULL DEFAULT 0;
         {
             using (SQLiteCommand command = new SQLiteCommand(@"
 CREATE TABLE IF NOT EXISTS groups (
-    Id            INTEGER PRIMARY KEY AUTOINCREMENT,
+    Id            TEXT NOT NULL PRIMARY KEY,
     Name          TEXT NOT NULL,
-    ParentGroupId INTEGER,
+    ParentGroupId TEXT,
     Description   TEXT,
     FOREIGN KEY (ParentGroupId) REFERENCES groups (Id)
 );
@@ -186,14 +186,22 @@ DROP TABLE IF EXISTS notes;
 DROP TABLE IF EXISTS notebooks;
 DROP TABLE IF EXISTS tags;
 
-CREATE TABLE IF NOT EXISTS notes (
-    Id        TEXT NOT NULL PRIMARY KEY,
-    Title     TEXT NOT NULL,
-    Content   TEXT NOT NULL DEFAULT '',
-    CreatedAt TEXT NOT NULL,
-    UpdatedAt TEXT NOT NULL,
-    IsPinned  INTEGER NOT NULL DEFAULT 0,
-    ExportPath TEXT
+CREATE TABLE IF NOT EXISTS Note (
+    Id            TEXT NOT NULL PRIMARY KEY,
+    ProjectId     TEXT NOT NULL,
+    Title         TEXT NOT NULL,
+    BodyHtml      TEXT NOT NULL DEFAULT '',
+    BodyPlainText TEXT NOT NULL DEFAULT '',
+    CreatedAt     TEXT NOT NULL,
+    UpdatedAt     TEXT NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS NoteAttachment (
+    Id         TEXT NOT NULL PRIMARY KEY,
+    NoteId     TEXT NOT NULL REFERENCES Note (Id) ON DELETE CASCADE,
+    FileName   TEXT NOT NULL,
+    StoredPath TEXT NOT NULL,
+    AddedAt    TEXT NOT NULL
 );
 
 CREATE TABLE IF NOT EXISTS tags (
@@ -201,20 +209,12 @@ CREATE TABLE IF NOT EXISTS tags (
     Name TEXT NOT NULL UNIQUE
 );
 
-CREATE TABLE IF NOT EXISTS note_tags (
+CREATE TABLE IF NOT EXISTS NoteTag (
     NoteId TEXT NOT NULL,
     TagId  TEXT NOT NULL,
     PRIMARY KEY (NoteId, TagId),
-    FOREIGN KEY (NoteId) REFERENCES notes (Id)  ON DELETE CASCADE,
-    FOREIGN KEY (TagId)  REFERENCES tags  (Id)  ON DELETE CASCADE
-);
-
-CREATE TABLE IF NOT EXISTS note_project_links (
-    NoteId    TEXT NOT NULL,
-    ProjectId TEXT NOT NULL,
-    PRIMARY KEY (NoteId, ProjectId),
-    FOREIGN KEY (NoteId)    REFERENCES notes    (Id) ON DELETE CASCADE,
-    FOREIGN KEY (ProjectId) REFERENCES projects (Id) ON DELETE CASCADE
+    FOREIGN KEY (NoteId) REFERENCES Note (Id)  ON DELETE CASCADE,
+    FOREIGN KEY (TagId)  REFERENCES tags (Id)  ON DELETE CASCADE
 );
 ", connection))
                 command.ExecuteNonQuery();
@@ -242,6 +242,77 @@ FROM projects;
 DROP TABLE projects;
 
 ALTER TABLE projects_v2 RENAME TO projects;
+
+CREATE TABLE IF NOT EXISTS PromptHistory (
+    Id                TEXT    NOT NULL PRIMARY KEY,
+    ProjectId         TEXT    NOT NULL,
+    TerminalSessionId TEXT,
+    PromptText        TEXT    NOT NULL,
+    Source            TEXT    NOT NULL,
+    SentAt            TEXT    NOT NULL,
+    DurationMs        INTEGER,
+    ReplySummary      TEXT
+);
+
+CREATE TABLE IF NOT EXISTS TerminalSession (
+    Id              TEXT    NOT NULL PRIMARY KEY,
+    ProjectId       TEXT    NOT NULL,
+    Label           TEXT    NOT NULL,
+    CreatedAt       TEXT    NOT NULL,
+    LastActiveAt    TEXT    NOT NULL,
+    IsActive        INTEGER NOT NULL DEFAULT 0,
+    SkipPermissions INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS ScheduledPrompt (
+    Id                      TEXT    NOT NULL PRIMARY KEY,
+    TriggerKind             TEXT    NOT NULL,
+    Name                    TEXT    NOT NULL,
+    Status                  TEXT    NOT NULL,
+    ScheduledAtUtc          TEXT,
+    OnlineTerminalSessionId TEXT,
+    MissedThresholdMinutes  INTEGER NOT NULL,
+    StuckEnabled            INTEGER NOT NULL,
+    StuckThresholdMinutes   INTEGER NOT NULL,
+    StuckAction             TEXT    NOT NULL,
+    StuckNudgePrompt        TEXT    NOT NULL,
+    AutoAnswerEnabled       INTEGER NOT NULL,
+    CreatedAt               TEXT    NOT NULL,
+    ParentPromptId          TEXT,
+    RecurrenceKind          TEXT    NOT NULL,
+    RecurrenceDaysOfWeek    INTEGER NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS ScheduledPromptStep (
+    Id                TEXT    NOT NULL PRIMARY KEY,
+    ScheduledPromptId TEXT    NOT NULL,
+    StepOrder         INTEGER NOT NULL,
+    ProjectId         TEXT,
+    PromptText        TEXT    NOT NULL,
+    GateStatus        TEXT,
+    GateDwellSeconds  INTEGER
+);
+
+CREATE TABLE IF NOT EXISTS ScheduledPromptRun (
+    Id                TEXT NOT NULL PRIMARY KEY,
+    ScheduledPromptId TEXT NOT NULL,
+    StartedAtUtc      TEXT NOT NULL,
+    FinishedAtUtc     TEXT,
+    Outcome           TEXT NOT NULL,
+    Detail            TEXT
+);
+
+CREATE TABLE IF NOT EXISTS ScheduledPromptStepRun (
+    Id            TEXT NOT NULL PRIMARY KEY,
+    RunId         TEXT NOT NULL,
+    StepId        TEXT NOT NULL,
+    Status        TEXT NOT NULL,
+    WhenSent      TEXT,
+    WhenWorking   TEXT,
+    WhenCompleted TEXT,
+    Detail        TEXT,
+    LastReplyText TEXT
+);
 ", connection))
                 command.ExecuteNonQuery();
         }

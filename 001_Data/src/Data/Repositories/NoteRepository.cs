@@ -99,7 +99,7 @@ namespace ZaldeRix.Data.Repositories
         {
             using (var connection = _connectionFactory.CreateOpenConnection())
             {
-                using (var command = new SQLiteCommand("DELETE FROM AttachmentNote WHERE NoteId = @Id", connection))
+                using (var command = new SQLiteCommand("DELETE FROM NoteTag WHERE NoteId = @Id", connection))
                 {
                     command.Parameters.AddWithValue("@Id", id.ToString());
                     command.ExecuteNonQuery();
@@ -252,19 +252,19 @@ namespace ZaldeRix.Data.Repositories
                     : "AND N.Id NOT IN (SELECT NoteId FROM NoteAttachment) ");
             }
 
-            if (filter.DateKind != DateFilterKind.All && filter.Date.HasValue)
+            if (filter.DateKind != DateFilterKind.None && filter.Date.HasValue)
             {
-                if (filter.DateKind == DateFilterKind.Day)
+                if (filter.DateKind == DateFilterKind.On)
                 {
                     sql.Append("AND SUBSTR(N.CreatedAt, 1, 10) = @FilterDate ");
                 }
-                else if (filter.DateKind == DateFilterKind.Month)
+                else if (filter.DateKind == DateFilterKind.Before)
                 {
-                    sql.Append("AND SUBSTR(N.CreatedAt, 1, 7) = SUBSTR(@FilterDate, 1, 7) ");
+                    sql.Append("AND SUBSTR(N.CreatedAt, 1, 10) < @FilterDate ");
                 }
                 else
                 {
-                    sql.Append("AND SUBSTR(N.CreatedAt, 1, 4) = SUBSTR(@FilterDate, 1, 4) ");
+                    sql.Append("AND SUBSTR(N.CreatedAt, 1, 10) > @FilterDate ");
                 }
             }
 
@@ -289,7 +289,7 @@ namespace ZaldeRix.Data.Repositories
                         command.Parameters.AddWithValue("@TagId" + index, filter.TagIds[index].ToString());
                     }
                 }
-                if (filter.DateKind != DateFilterKind.All && filter.Date.HasValue)
+                if (filter.DateKind != DateFilterKind.None && filter.Date.HasValue)
                 {
                     command.Parameters.AddWithValue("@FilterDate",
                         filter.Date.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));

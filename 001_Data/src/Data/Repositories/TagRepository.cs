@@ -95,7 +95,7 @@ namespace ZaldeRix.Data.Repositories
             using (SQLiteConnection connection = _connectionFactory.CreateOpenConnection())
             {
                 using (SQLiteCommand note_tags = new SQLiteCommand(
-                    @"DELETE FROM note_tags WHERE TagId = @Id;", connection))
+                    @"DELETE FROM NoteTag WHERE TagId = @Id;", connection))
                 {
                     note_tags.Parameters.AddWithValue(@"@Id", tagId.ToString());
                     note_tags.ExecuteNonQuery();
@@ -116,7 +116,7 @@ namespace ZaldeRix.Data.Repositories
             using (SQLiteConnection connection = _connectionFactory.CreateOpenConnection())
             {
                 using (SQLiteCommand note_tags = new SQLiteCommand(
-                    @"DELETE FROM note_tags;", connection))
+                    @"DELETE FROM NoteTag;", connection))
                     note_tags.ExecuteNonQuery();
 
                 using (SQLiteCommand tags = new SQLiteCommand(
@@ -133,7 +133,7 @@ namespace ZaldeRix.Data.Repositories
             using (SQLiteCommand command = new SQLiteCommand(
                 @"SELECT t.Id, t.Name, COUNT(nt.NoteId) AS NoteCount
                   FROM tags t
-                  LEFT JOIN note_tags nt ON t.Id = nt.TagId
+                  LEFT JOIN NoteTag nt ON t.Id = nt.TagId
                   GROUP BY t.Id, t.Name
                   ORDER BY t.Name;", connection))
             using (SQLiteDataReader reader = command.ExecuteReader())

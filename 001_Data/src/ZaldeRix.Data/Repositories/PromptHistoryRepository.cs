@@ -44,10 +44,10 @@ namespace ZaldeRix.Data.Repositories
         }
 
         public IReadOnlyList<PromptHistoryEntry> Search(
-            Guid? projectId,
-            string keyword,
-            DateFilterKind dateKind,
-            DateTime? date)
+            Guid? projectId = null,
+            string keyword = null,
+            DateFilterKind dateKind = DateFilterKind.None,
+            DateTime? date = null)
         {
             StringBuilder sql = new StringBuilder(
                 "SELECT " + SelectColumns + " FROM PromptHistory WHERE 1=1");
@@ -58,12 +58,12 @@ namespace ZaldeRix.Data.Repositories
                 sql.Append(" AND PromptText LIKE @keyword");
             if (dateKind != DateFilterKind.None && date.HasValue)
             {
-                if (dateKind == DateFilterKind.ByDay)
+                if (dateKind == DateFilterKind.On)
                     sql.Append(" AND date(SentAt) = @filterDate");
-                else if (dateKind == DateFilterKind.ByMonth)
-                    sql.Append(" AND strftime('%Y-%m', SentAt) = strftime('%Y-%m', @filterDate)");
-                else // ByYear
-                    sql.Append(" AND strftime('%Y', SentAt) = strftime('%Y', @filterDate)");
+                else if (dateKind == DateFilterKind.Before)
+                    sql.Append(" AND date(SentAt) < @filterDate");
+                else // After
+                    sql.Append(" AND date(SentAt) > @filterDate");
             }
 
             sql.Append(" ORDER BY SentAt DESC");

@@ -50,6 +50,7 @@ namespace ZaldeRix.Data.Repositories
                       WHERE Id = @Id;", connection))
                 {
                     BindEntryParameters(cmd, entry);
+                    cmd.Parameters.AddWithValue("@CreatedAt", FormatDateTime(entry.CreatedAt));
                     cmd.ExecuteNonQuery();
                 }
 

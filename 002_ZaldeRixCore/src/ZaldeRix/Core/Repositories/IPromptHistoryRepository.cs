@@ -8,10 +8,10 @@ namespace ZaldeRix.Core.Repositories
     {
         void Insert(PromptHistoryEntry entry);
         IReadOnlyList<PromptHistoryEntry> Search(
-            Guid? projectId,
-            string keyword,
-            DateFilterKind dateKind,
-            DateTime? date);
+            Guid? projectId = null,
+            string keyword = null,
+            DateFilterKind dateKind = DateFilterKind.None,
+            DateTime? date = null);
         void Delete(Guid entryId);
         void DeleteMany(IEnumerable<Guid> entryIds);
     }
