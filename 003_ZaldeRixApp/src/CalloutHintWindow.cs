@@ -273,6 +273,15 @@ namespace TourOverlayWindows
 
         private void Present(Bitmap bitmap)
         {
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                // No layered windows outside Windows: the picture is the window's background,
+                // its transparent pixels keyed out.
+                BackColor = TransparencyKey = Color.Magenta;
+                BackgroundImage?.Dispose();
+                BackgroundImage = new Bitmap(bitmap);
+                return;
+            }
             IntPtr screenDc = GetDC(IntPtr.Zero);
             IntPtr memoryDc = CreateCompatibleDC(screenDc);
             IntPtr hBitmap = IntPtr.Zero;

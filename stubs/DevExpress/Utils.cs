@@ -390,8 +390,23 @@ namespace DevExpress.Utils
 namespace DevExpress.Utils.Svg
 {
     /// <summary>A vector image from the resources; nothing of it is read, so it holds nothing.</summary>
+    [System.ComponentModel.TypeConverter(typeof(SvgImageConverter))]
     public class SvgImage
     {
+    }
+
+    /// <summary>Makes an <see cref="SvgImage"/> of the bytes a resource file holds for it.</summary>
+    public class SvgImageConverter : System.ComponentModel.TypeConverter
+    {
+        public override bool CanConvertFrom(System.ComponentModel.ITypeDescriptorContext context, Type sourceType)
+        {
+            return sourceType == typeof(byte[]) || base.CanConvertFrom(context, sourceType);
+        }
+
+        public override object ConvertFrom(System.ComponentModel.ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
+        {
+            return value is byte[] ? new SvgImage() : base.ConvertFrom(context, culture, value);
+        }
     }
 }
 

@@ -1,6 +1,7 @@
 using Localization;
 using ZaldeRix.Core.Localization;
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
@@ -80,6 +81,33 @@ internal static class Localizer2
   T copy;
   copy = value;
   return Lookup(prefix + typeName + separator + copy.ToString()) ?? value.ToString();
+ }
+
+ // The names under which the screens call the members above.
+ public static string Get(string key, string fallback, params object[] args) => Translate(key, fallback, args);
+ public static string A(string key, string fallback, params object[] args) => Translate(key, fallback, args);
+ public static string T(string key, string fallback, params object[] args) => Translate(key, fallback, args);
+ public static string Tr(string key, string fallback, params object[] args) => Translate(key, fallback, args);
+ public static string S(string key, string fallback, params object[] args) => Translate(key, fallback, args);
+ public static string R(string key, string fallback, params object[] args) => Translate(key, fallback, args);
+ public static string GetString(string key, string fallback, params object[] args) => Translate(key, fallback, args);
+ public static string FormatString(string key, string fallback, params object[] args) => Translate(key, fallback, args);
+ public static string Format(string key, string fallback, params object[] args) => Translate(key, fallback, args);
+ public static string GetText(string key, string fallback) => Translate(key, fallback);
+ public static string GetText(string key) => Lookup(key);
+ public static string A(Exception exception) => DescribeError(exception);
+ public static string T(Exception exception) => DescribeError(exception);
+ public static string A<TEnum>(TEnum value) where TEnum : struct => EnumText(value);
+ public static string Get<TEnum>(TEnum value) where TEnum : struct => EnumText(value);
+ public static string GetEnumText<TEnum>(TEnum value) where TEnum : struct => EnumText(value);
+ public static string TranslateEnum<TEnum>(TEnum value) where TEnum : struct => EnumText(value);
+ public static string Name<TEnum>(TEnum value) where TEnum : struct => EnumText(value);
+ public static string ActiveLanguage() => CurrentLanguage;
+ public static string GetCurrentLanguageCode() => CurrentLanguage;
+
+ public static void Load(string folder, string language)
+ {
+  Initialize(CatalogLoader.Load(folder, FileVersionInfo.GetVersionInfo(typeof(Localizer2).Assembly.Location).FileVersion), language);
  }
 }
 

@@ -232,7 +232,11 @@ public sealed class TourPopover : Form, ITourWindow
 
  public void RaiseToTop()
  {
-  if (IsHandleCreated && Visible)
+  if (IsHandleCreated && Visible && Environment.OSVersion.Platform != PlatformID.Win32NT)
+  {
+   BringToFront();
+  }
+  else if (IsHandleCreated && Visible)
   {
    SetWindowPos(Handle, IntPtr.Zero, 0, 0, 0, 0,
     0x0001 | 0x0002 | 0x0010);

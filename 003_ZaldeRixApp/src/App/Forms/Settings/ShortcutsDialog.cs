@@ -259,7 +259,8 @@ namespace ZaldeRix.App.Forms.Settings
 
         private static bool WindowsKeyHeld()
         {
-            return (GetKeyState(VK_LWIN) & 0x8000) != 0 || (GetKeyState(VK_RWIN) & 0x8000) != 0;
+            return Environment.OSVersion.Platform == PlatformID.Win32NT
+                && ((GetKeyState(VK_LWIN) & 0x8000) != 0 || (GetKeyState(VK_RWIN) & 0x8000) != 0);
         }
 
         protected override void Dispose(bool disposing)

@@ -10,12 +10,4 @@ namespace ZaldeRix.App.CustomControls
         Top,
         Bottom
     }
-    public enum AnimatedImageDisplayMode
-    {
-        Normal,
-        Stretch,
-        Center,
-        Zoom,
-        Tile
-    }
 }

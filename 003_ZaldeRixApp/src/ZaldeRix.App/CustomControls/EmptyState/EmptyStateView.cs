@@ -5,5 +5,12 @@ namespace ZaldeRix.App.CustomControls.EmptyState
         None,
         NothingYet,
         NoMatches,
+        Hidden = None,
+        Filled = None,
+        HasData = None,
+        Empty = None,
+        NoContent = NothingYet,
+        Nothing = NothingYet,
+        NoData = NothingYet,
     }
 }

@@ -33,4 +33,19 @@ namespace ZaldeRix.App.CustomControls.Toast
         Center,
         Right
     }
+
+    /// <summary>
+    /// The kind of a toast, which picks its colours (<see cref="ToastStyleConfig.GetStyle"/>).
+    /// </summary>
+    public enum ToastType
+    {
+        Success,
+        Danger,
+        Warning,
+        Info,
+        Primary,
+        Secondary,
+        Dark,
+        Light
+    }
 }

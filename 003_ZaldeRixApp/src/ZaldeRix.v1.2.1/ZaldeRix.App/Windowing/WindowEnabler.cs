@@ -15,7 +15,8 @@ namespace ZaldeRix.App.Windowing
 
         public static void EnsureEnabled(Form form)
         {
-            if (form == null || form.IsDisposed || !form.IsHandleCreated)
+            // user32 exists only on Windows; elsewhere nothing disables a native window behind WinForms' back.
+            if (form == null || form.IsDisposed || !form.IsHandleCreated || Environment.OSVersion.Platform != PlatformID.Win32NT)
                 return;
             if (!IsWindowEnabled(form.Handle))
                 EnableWindow(form.Handle, true);

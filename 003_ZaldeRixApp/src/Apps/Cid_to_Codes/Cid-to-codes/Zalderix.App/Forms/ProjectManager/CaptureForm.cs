@@ -96,7 +96,7 @@ namespace ZaldeRix.App.CustomControls.ScreenCapture
         private void CaptureForm_Deactivate(object sender, EventArgs e)
         {
             // Only cancel when another window has actually become the foreground window.
-            if (_finished || GetForegroundWindow() == Handle)
+            if (_finished || (Environment.OSVersion.Platform == PlatformID.Win32NT ? GetForegroundWindow() == Handle : ActiveForm == this))
             {
                 return;
             }
