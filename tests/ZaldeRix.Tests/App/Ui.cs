@@ -46,6 +46,16 @@ namespace ZaldeRix.Tests.App
             return (T)info.GetValue(target);
         }
 
+        public static IEnumerable<Control> Descendants(Control root)
+        {
+            foreach (Control child in root.Controls)
+            {
+                yield return child;
+                foreach (Control inner in Descendants(child))
+                    yield return inner;
+            }
+        }
+
         public static void Pump(int milliseconds = 0)
         {
             DateTime until = DateTime.Now.AddMilliseconds(milliseconds);
@@ -102,6 +112,15 @@ namespace ZaldeRix.Tests.App
         public List<string> Captions { get; } = new List<string>();
 
         public static Action<Form> Reply(DialogResult result) => form => form.DialogResult = result;
+
+        /// <summary>Answers Mono's file dialog: types the path as the file name and clicks Open (or Save).</summary>
+        public static Action<Form> ChooseFile(string path) => form =>
+        {
+            var controls = Ui.Descendants(form).ToList();
+            ComboBox name = controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
+            name.Text = path;
+            controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+        };
 
         public void Dispose()
         {

@@ -11,6 +11,8 @@ namespace ZaldeRix.Core.Weather
     /// API key, the query location (city name or lat,lon), and an optional weather-condition
     /// language; it decides what to show the user. Returns null when the key/location is
     /// missing or the request or parsing fails.
+    /// The service's base address can be overridden by the ZALDERIX_WEATHER_URL environment
+    /// variable (e.g. http://127.0.0.1:8080/v1 for a local stand-in).
     /// </summary>
     public static class WeatherApi
     {
@@ -22,7 +24,10 @@ namespace ZaldeRix.Core.Weather
             {
                 using (var httpClient = new HttpClient())
                 {
-                    string url = "https://api.weatherapi.com/v1/forecast.json?key=" + Uri.EscapeDataString(apiKey.Trim()) + "&q=" + Uri.EscapeDataString(location.Trim()) + "&days=2"
+                    string baseUrl = Environment.GetEnvironmentVariable(@"ZALDERIX_WEATHER_URL");
+                    if (string.IsNullOrWhiteSpace(baseUrl))
+                        baseUrl = "https://api.weatherapi.com/v1";
+                    string url = baseUrl.Trim().TrimEnd('/') + "/forecast.json?key=" + Uri.EscapeDataString(apiKey.Trim()) + "&q=" + Uri.EscapeDataString(location.Trim()) + "&days=2"
                         + (string.IsNullOrWhiteSpace(languageCode) ? string.Empty : "&lang=" + Uri.EscapeDataString(languageCode.Trim()));
                     HttpRequestMessage request = new HttpRequestMessage
                     {

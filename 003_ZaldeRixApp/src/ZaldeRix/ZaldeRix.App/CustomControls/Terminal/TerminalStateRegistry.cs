@@ -20,6 +20,7 @@ namespace ZaldeRix.App.CustomControls.Terminal
         private readonly Dictionary<Guid, TerminalStateEntry> _entries = new Dictionary<Guid, TerminalStateEntry>();
         private readonly object _entriesLock = new object();
         private volatile bool _disposed;
+        private NamedPipeServerStream _server;
         private readonly ISynchronizeInvoke _uiThreadMarshal;
 
         public TerminalStateRegistry(ISynchronizeInvoke uiThreadMarshal = null)
@@ -152,6 +153,8 @@ namespace ZaldeRix.App.CustomControls.Terminal
         public void Dispose()
         {
             _disposed = true;
+            // Closing the pipe ends the wait for the next message, so a later registry gets the name.
+            _server?.Dispose();
         }
 
         internal void DispatchMessage(string json)
@@ -176,13 +179,20 @@ namespace ZaldeRix.App.CustomControls.Terminal
             {
                 try
                 {
+                    // One server instance, disconnected after each message rather than disposed: under
+                    // Mono a disposed server drops the clients already queued on its socket.
                     using (var server = new NamedPipeServerStream(_pipeName, PipeDirection.In))
                     {
-                        server.WaitForConnection();
-                        using (var reader = new StreamReader(server, Encoding.UTF8))
+                        _server = server;
+                        while (!_disposed)
                         {
-                            string json = reader.ReadToEnd();
-                            HandleMessage(json);
+                            server.WaitForConnection();
+                            using (var reader = new StreamReader(server, Encoding.UTF8, false, 1024, true))
+                            {
+                                string json = reader.ReadToEnd();
+                                HandleMessage(json);
+                            }
+                            server.Disconnect();
                         }
                     }
                 }
