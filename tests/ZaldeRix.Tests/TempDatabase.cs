@@ -22,8 +22,19 @@ namespace ZaldeRix.Tests
 
         public SqliteConnectionFactory Factory { get; }
 
+        /// <summary>
+        /// Makes this file the one that SqliteConnectionFactory.CreateDefault() opens (ZALDERIX_DB_PATH),
+        /// as the screens that open their own connection need, until disposed.
+        /// </summary>
+        public TempDatabase AsDefault()
+        {
+            Environment.SetEnvironmentVariable("ZALDERIX_DB_PATH", DatabasePath);
+            return this;
+        }
+
         public void Dispose()
         {
+            Environment.SetEnvironmentVariable("ZALDERIX_DB_PATH", null);
             try
             {
                 Directory.Delete(Folder, true);

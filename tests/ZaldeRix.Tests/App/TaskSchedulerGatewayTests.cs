@@ -28,7 +28,7 @@ namespace ZaldeRix.Tests.App
             gateway.CreateOrUpdate(entry);
             Assert.Equal(0, Query(entry.Id, out string created));
             Assert.Contains("--run-scheduled " + entry.Id, created);
-            Assert.Contains("ZaldeRix.dll", created);
+            Assert.Contains("\"" + typeof(WindowsTaskSchedulerGateway).Assembly.Location + "\"", created);
             Assert.Contains("One Time Only", created);
             Assert.Contains(entry.ScheduledAtUtc.Value.ToLocalTime().ToString("HH:mm"), created);
 

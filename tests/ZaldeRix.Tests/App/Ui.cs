@@ -81,7 +81,8 @@ namespace ZaldeRix.Tests.App
 
     /// <summary>
     /// Answers the modal windows that open while it lives, in order, each with the next action:
-    /// a message box is answered by setting its DialogResult. The captions seen are kept.
+    /// a message box is answered by setting its DialogResult. The captions seen are kept. A window
+    /// that opens when no answer is left is cancelled, so that the test fails instead of hanging.
     /// </summary>
     internal sealed class ModalAnswers : IDisposable
     {
@@ -104,6 +105,8 @@ namespace ZaldeRix.Tests.App
                     Captions.Add(form.Text);
                     if (this.answers.Count > 0)
                         this.answers.Dequeue()(form);
+                    else
+                        form.DialogResult = DialogResult.Cancel;
                 }
             };
             timer.Start();
