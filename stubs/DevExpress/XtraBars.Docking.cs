@@ -395,6 +395,11 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
                 return false;
             }
             _documents.Remove(document);
+            // Mono's TabControl fails when the page that holds the active control goes; it leaves the page first.
+            if (_tabs.GetContainerControl() is ContainerControl container && document.Page.Contains(container.ActiveControl))
+            {
+                container.ActiveControl = _tabs;
+            }
             _tabs.TabPages.Remove(document.Page);
             document.Control.Dispose();
             document.Page.Dispose();

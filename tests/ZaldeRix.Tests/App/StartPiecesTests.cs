@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Threading;
 using Newtonsoft.Json;
 using Xunit;
 using ZaldeRix.App.Windowing;
@@ -10,33 +9,9 @@ using ZidUtilities.CommonCode;
 
 namespace ZaldeRix.Tests.App
 {
-    /// <summary>The pieces Program.Main starts with: the single-instance pipe and the settings file.</summary>
+    /// <summary>The settings file Program.Main starts with (its single-instance pipe is tested with the scheduled launch).</summary>
     public class StartPiecesTests
     {
-        [Fact]
-        public void ASecondInstanceForwardsItsLaunchToThePrimary()
-        {
-            var primary = new SingleInstanceCoordinator();
-            Assert.True(primary.TryBecomePrimary());
-            var received = new List<string>();
-            var arrived = new ManualResetEventSlim();
-            primary.StartPipeServer(message =>
-            {
-                lock (received)
-                    received.Add(message + "@" + Thread.CurrentThread.ManagedThreadId);
-                arrived.Set();
-            });
-
-            var second = new SingleInstanceCoordinator();
-            Assert.False(second.TryBecomePrimary());
-            second.ForwardToPrimaryAndExit("--run-scheduled 42");
-
-            Assert.True(arrived.Wait(10000));
-            string[] parts = received[0].Split('@');
-            Assert.Equal("--run-scheduled 42", parts[0]);
-            Assert.NotEqual(Thread.CurrentThread.ManagedThreadId.ToString(), parts[1]);
-        }
-
         [Fact]
         public void EverySettingSurvivesTheSettingsFile()
         {

@@ -892,6 +892,7 @@ namespace ZaldeRix.App.Forms
             using (var form = new Forms.Settings.SettingsDialog())
                 form.ShowDialog(this);
             UpdateActiveProjectStatus();
+            RefreshRecentProjectsMenu();
         }
 
         private bool TryFocusExistingDockPanel<TPanel>(Guid projectId, Func<TPanel, Guid?> getBoundProjectId, Action<TPanel> selectItem)

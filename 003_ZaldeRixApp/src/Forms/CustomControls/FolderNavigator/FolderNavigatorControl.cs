@@ -190,11 +190,12 @@ namespace ZaldeRix.App.CustomControls.FolderNavigator
 
             Int32 k = this._historyIndex - 1;
             this._navigatingHistory = true;
+            this._historyIndex = k; // before OnPathChange, whose handlers read HasPrevious/HasNext
             Boolean l = this.NavigateTo(this._history[k], true);
             this._navigatingHistory = false;
-            if (l)
+            if (!l)
             {
-                this._historyIndex = k;
+                this._historyIndex = k + 1;
             }
         }
 
@@ -207,11 +208,12 @@ namespace ZaldeRix.App.CustomControls.FolderNavigator
 
             Int32 k = this._historyIndex + 1;
             this._navigatingHistory = true;
+            this._historyIndex = k; // before OnPathChange, whose handlers read HasPrevious/HasNext
             Boolean l = this.NavigateTo(this._history[k], true);
             this._navigatingHistory = false;
-            if (l)
+            if (!l)
             {
-                this._historyIndex = k;
+                this._historyIndex = k - 1;
             }
         }
 

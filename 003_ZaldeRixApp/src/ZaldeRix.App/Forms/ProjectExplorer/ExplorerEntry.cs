@@ -48,9 +48,12 @@ namespace ZaldeRix.App.Forms.ProjectExplorer
     /// <summary>
     /// shell32-backed icons and localised type names for files and folders. The path need not
     /// exist: every lookup passes SHGFI_USEFILEATTRIBUTES with a file or directory attribute hint.
+    /// Away from Windows (Mono) there is no shell32: the plain type names and a system icon.
     /// </summary>
     internal static class ShellFileInfoHelper
     {
+        private static readonly Boolean IsWindows = Environment.OSVersion.Platform == PlatformID.Win32NT;
+
         // SHGFI_* flags (shellapi.h) — only the ones this helper uses.
         private const UInt32 SHGFI_ICON = 0x000000100;
         private const UInt32 SHGFI_TYPENAME = 0x000000400;
@@ -142,7 +145,7 @@ namespace ZaldeRix.App.Forms.ProjectExplorer
         {
             SHFILEINFO info = new SHFILEINFO();
             UInt32 attrs = isFolder ? FILE_ATTRIBUTE_DIRECTORY : FILE_ATTRIBUTE_NORMAL;
-            SHGetFileInfo(path, attrs, ref info, (UInt32)Marshal.SizeOf(info), SHGFI_USEFILEATTRIBUTES | SHGFI_TYPENAME);
+            if (IsWindows) { SHGetFileInfo(path, attrs, ref info, (UInt32)Marshal.SizeOf(info), SHGFI_USEFILEATTRIBUTES | SHGFI_TYPENAME); }
 
             if (!String.IsNullOrEmpty(info.szTypeName)) { return info.szTypeName; }
             return isFolder
@@ -156,6 +159,7 @@ namespace ZaldeRix.App.Forms.ProjectExplorer
         /// </summary>
         public static System.Drawing.Image GetIcon(String path, Boolean isFolder)
         {
+            if (!IsWindows) { return new Icon(isFolder ? SystemIcons.WinLogo : SystemIcons.Application, 16, 16).ToBitmap(); }
             SHFILEINFO info = new SHFILEINFO();
             UInt32 attrs = isFolder ? FILE_ATTRIBUTE_DIRECTORY : FILE_ATTRIBUTE_NORMAL;
             SHGetFileInfo(path, attrs, ref info, (UInt32)Marshal.SizeOf(info), SHGFI_SMALLICON | SHGFI_ICON | SHGFI_USEFILEATTRIBUTES);
@@ -169,6 +173,7 @@ namespace ZaldeRix.App.Forms.ProjectExplorer
         /// </summary>
         public static System.Drawing.Image GetSizedIcon(String path, Boolean isFolder, Int32 size)
         {
+            if (!IsWindows) { return GetIcon(path, isFolder); }
             SHFILEINFO info = new SHFILEINFO();
             UInt32 attrs = isFolder ? FILE_ATTRIBUTE_DIRECTORY : FILE_ATTRIBUTE_NORMAL;
             SHGetFileInfo(path, attrs, ref info, (UInt32)Marshal.SizeOf(info), SHGFI_SYSICONINDEX | SHGFI_USEFILEATTRIBUTES);

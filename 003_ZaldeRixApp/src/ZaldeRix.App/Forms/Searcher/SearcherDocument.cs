@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using ZaldeRix.App.CustomControls.EmptyState;
-using ZaldeRix.App.Forms.Projects;
 using ZaldeRix.App.Windowing;
 using ZaldeRix.Core.Models;
 using ZaldeRix.Core.Repositories;
@@ -218,8 +217,8 @@ namespace ZaldeRix.App.Forms.Searcher
         {
             if (chkIsNote.Checked == chkIsPrompt.Checked)
             {
-                includeNotes = !chkIsNote.Checked;
-                includePrompts = !chkIsPrompt.Checked;
+                includeNotes = true;
+                includePrompts = true;
             }
             else
             {
@@ -259,9 +258,9 @@ namespace ZaldeRix.App.Forms.Searcher
                 return;
 
             if (row.Type == SearchResultType.Note)
-                mainForm.OpenProjectNotes(project, noteId: row.EntityId);
+                mainForm.OpenProjectNotes(project, selectNoteId: row.EntityId);
             else
-                mainForm.OpenPromptsHistoric(project, promptHistoryId: row.EntityId);
+                mainForm.OpenPromptsHistoric(project, selectEntryId: row.EntityId);
         }
 
         #endregion

@@ -38,13 +38,19 @@ namespace ZaldeRix.App.Windowing
 
         public static event EventHandler SettingsSaved;
 
-        public static string DataFolder { get; private set; }
+        private static string dataFolder;
+
+        public static string DataFolder() => dataFolder;
 
         public static string SettingsFilePath { get; private set; }
 
-        public static AppSettings CurrentSettings => currentSettings;
+        public static AppSettings CurrentSettings() => currentSettings;
 
-        public static Project CurrentProject => currentProject;
+        public static Project CurrentProject() => currentProject;
+
+        public static void AddProjectChanged(EventHandler handler) => ProjectChanged += handler;
+
+        public static void RemoveProjectChanged(EventHandler handler) => ProjectChanged -= handler;
 
         [STAThread]
         private static void Main(string[] args)
@@ -60,7 +66,7 @@ namespace ZaldeRix.App.Windowing
 
             SingleInstanceCoordinator coordinator = new SingleInstanceCoordinator();
             string launchArgument = string.Join(StringTable.GetString2(), args);
-            if (CurrentSettings.SingleInstanceEnabled && !coordinator.TryBecomePrimary())
+            if (CurrentSettings().SingleInstanceEnabled && !coordinator.TryBecomePrimary())
             {
                 coordinator.ForwardToPrimaryAndExit(string.IsNullOrWhiteSpace(launchArgument) ? StringTable.GetString3() : launchArgument);
                 return;
@@ -115,7 +121,7 @@ namespace ZaldeRix.App.Windowing
             }
 
             mainForm = new MainForm();
-            if (CurrentSettings.SingleInstanceEnabled)
+            if (CurrentSettings().SingleInstanceEnabled)
             {
                 coordinator.StartPipeServer(forwarded => mainForm.BeginInvoke(new Action(() => mainForm.HandleForwardedLaunch(forwarded))));
             }
@@ -194,7 +200,7 @@ namespace ZaldeRix.App.Windowing
                 return;
             }
 
-            AppSettings settings = CurrentSettings;
+            AppSettings settings = CurrentSettings();
             settings.RecentProjectIds.RemoveAll(id => id == project.Id);
             settings.RecentProjectIds.Insert(0, project.Id);
             if (settings.RecentProjectIds.Count > MaxRecentProjects)
@@ -206,12 +212,12 @@ namespace ZaldeRix.App.Windowing
 
         private static void InitializePaths()
         {
-            DataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), StringTable.GetString6());
-            if (!Directory.Exists(DataFolder))
+            dataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), StringTable.GetString6());
+            if (!Directory.Exists(dataFolder))
             {
-                Directory.CreateDirectory(DataFolder);
+                Directory.CreateDirectory(dataFolder);
             }
-            SettingsFilePath = Path.Combine(DataFolder, StringTable.GetString16());
+            SettingsFilePath = Path.Combine(dataFolder, StringTable.GetString16());
         }
 
         private static void LoadSettings()
@@ -228,18 +234,18 @@ namespace ZaldeRix.App.Windowing
 
         private static void ApplySkin()
         {
-            if (string.IsNullOrEmpty(CurrentSettings.Style))
+            if (string.IsNullOrEmpty(CurrentSettings().Style))
             {
                 return;
             }
 
-            if (!string.IsNullOrEmpty(CurrentSettings.Palette))
+            if (!string.IsNullOrEmpty(CurrentSettings().Palette))
             {
-                UserLookAndFeel.Default.SetSkinStyle(CurrentSettings.Style, CurrentSettings.Palette);
+                UserLookAndFeel.Default.SetSkinStyle(CurrentSettings().Style, CurrentSettings().Palette);
                 return;
             }
 
-            UserLookAndFeel.Default.SetSkinStyle(CurrentSettings.Style);
+            UserLookAndFeel.Default.SetSkinStyle(CurrentSettings().Style);
         }
 
         private static void InitializeLocalization()
@@ -247,8 +253,8 @@ namespace ZaldeRix.App.Windowing
             try
             {
                 string fileVersion = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).FileVersion;
-                Localizer2.Load(VersionInfo.ResolveLanguageFolder(DataFolder, fileVersion), CurrentSettings.Language);
-                CultureSetup.ApplyCulture(CurrentSettings.Language);
+                Localizer2.Load(VersionInfo.ResolveLanguageFolder(dataFolder, fileVersion), CurrentSettings().Language);
+                CultureSetup.ApplyCulture(CurrentSettings().Language);
             }
             catch (Exception ex)
             {

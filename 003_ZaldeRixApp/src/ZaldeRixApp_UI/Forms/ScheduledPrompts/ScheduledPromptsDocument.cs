@@ -85,7 +85,7 @@ public partial class ScheduledPromptsDocument : System.Windows.Forms.UserControl
         var steps = _repository.GetSteps(selectedId.Value);
 
         using var dialog = new ScheduledPromptEditorDialog();
-        dialog.LoadFrom(prompt, steps, resolvedOnlineProject: ResolveOnlineProject(prompt));
+        dialog.LoadFrom(prompt, steps, onlineProject: ResolveOnlineProject(prompt));
         dialog.IsNameTaken = IsNameTakenExcluding(prompt.Id);
         if (dialog.ShowDialog(this) != DialogResult.OK)
         {
@@ -151,7 +151,7 @@ public partial class ScheduledPromptsDocument : System.Windows.Forms.UserControl
             RecurrenceKind = prompt.RecurrenceKind,
             RecurrenceDaysOfWeek = prompt.RecurrenceDaysOfWeek,
         };
-        dialog.LoadFrom(cloneSeed, steps, resolvedOnlineProject: ResolveOnlineProject(prompt));
+        dialog.LoadFrom(cloneSeed, steps, onlineProject: ResolveOnlineProject(prompt));
         dialog.IsNameTaken = IsNameTakenExcluding(null);
         if (dialog.ShowDialog(this) != DialogResult.OK)
         {

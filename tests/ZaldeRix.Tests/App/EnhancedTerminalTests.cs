@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraBars.Docking2010.Views.Tabbed;
+using DevExpress.XtraBars.Navigation;
+using DevExpress.XtraEditors;
+using Xunit;
+using ZaldeRix.App.Forms.EnhancedTerminal;
+using ZaldeRix.App.Forms.TerminalMonitor;
+using ZaldeRix.App.Windowing;
+using ZaldeRix.Core.Models;
+using ZaldeRix.Core.ProjectManagement;
+using ZaldeRix.Core.Terminal;
+using ZaldeRix.Data.Repositories;
+
+namespace ZaldeRix.Tests.App
+{
+    /// <summary>The Enhanced Terminal opened from the side menu, running the claude stand-in.</summary>
+    public class EnhancedTerminalTests : IDisposable
+    {
+        private readonly MainWindow main = new MainWindow();
+        private readonly Project project;
+
+        public EnhancedTerminalTests()
+        {
+            var service = new ProjectManagerService(new GroupRepository(main.Database.Factory), new ProjectRepository(main.Database.Factory));
+            string folder = Path.Combine(main.Database.Folder, "site");
+            Directory.CreateDirectory(folder);
+            project = service.AddProject("Site", service.AddGroup("Work", null, null).Id, folder);
+            Program.SetCurrentProject(project);
+        }
+
+        public void Dispose()
+        {
+            foreach (EnhancedTerminalDocument terminal in main.Form.EnhancedTerminalDocuments.ToList())
+                terminal.ShutdownSession();
+            main.Dispose();
+        }
+
+        private TabbedView Tabs => Ui.Field<TabbedView>(main.Form, "tabbedView1");
+
+        private EnhancedTerminalDocument OpenTerminal()
+        {
+            Ui.Invoke(main.Form, "navEnhancedTerminal_Click", null, EventArgs.Empty);
+            EnhancedTerminalDocument terminal = main.Form.EnhancedTerminalDocuments.Last();
+            Ui.WaitUntil(() => terminal.IsSessionAlive && Screen(terminal).Contains("> "));
+            return terminal;
+        }
+
+        private static string Screen(EnhancedTerminalDocument terminal)
+        {
+            return Ui.Find<Control>(terminal, "terminal").Controls.Cast<Control>().SelectMany(c => Ui.Descendants(c).Prepend(c)).Select(c => c.Text).Aggregate("", (a, b) => a + b);
+        }
+
+        private static void SendBuffer(EnhancedTerminalDocument terminal, string text)
+        {
+            Ui.Find<MemoEdit>(terminal, "txtBuffer").Text = text;
+            Ui.Click(terminal, "btnSend");
+        }
+
+        [Fact]
+        public void APromptIsAnsweredFollowedAndRecordedInTheProjectsHistory()
+        {
+            EnhancedTerminalDocument terminal = OpenTerminal();
+            var statuses = new List<TerminalStatus>();
+            terminal.StatusChanged += (s, status) => statuses.Add(status);
+            TerminalSession session = new TerminalSessionRepository(main.Database.Factory).GetById(terminal.SessionId.Value);
+            Assert.Equal((project.Id, "Site", true, false), (session.ProjectId, session.Label, session.IsActive, session.SkipPermissions));
+            Assert.Contains("site", Screen(terminal));
+
+            SendBuffer(terminal, "explain the build");
+            Ui.WaitUntil(() => Screen(terminal).Contains("You said: explain the build"));
+            Ui.WaitUntil(() => statuses.Contains(TerminalStatus.Working) && terminal.CurrentStatus == TerminalStatus.Idle);
+
+            Assert.Equal(string.Empty, Ui.Find<MemoEdit>(terminal, "txtBuffer").Text);
+            Assert.Contains("You said: explain the build", terminal.LastReplyText);
+            PromptHistoryEntry entry = new PromptHistoryRepository(main.Database.Factory).Search(project.Id).Single();
+            Assert.Equal(("explain the build", PromptSource.Send, terminal.SessionId), (entry.PromptText, entry.Source, entry.TerminalSessionId));
+            Assert.Contains(main.Form.TerminalStateRegistry.GetAll(), t => t.Label == "Site" && t.Status == TerminalStatus.Idle);
+
+            Ui.Invoke(main.Form, "navTerminalMonitor_Click", null, EventArgs.Empty);
+            var monitor = (TerminalMonitorDocument)Tabs.Documents.Last().Control;
+            var rows = Ui.Field<DevExpress.XtraGrid.Views.Grid.GridView>(monitor, "gridViewTerminals");
+            Ui.WaitUntil(() => rows.RowCount == 1);
+            object row = rows.GetRow(0);
+            Assert.Equal("Site", row.GetType().GetProperty("Label").GetValue(row));
+            Assert.Contains("-> Working ", (string)row.GetType().GetProperty("History").GetValue(row));
+        }
+
+        [Fact]
+        public void ALongPromptGoesAsAFileAndClosingALiveTerminalAsksFirst()
+        {
+            Program.CurrentSettings().BufferToFileThresholdChars = 20;
+            EnhancedTerminalDocument terminal = OpenTerminal();
+
+            SendBuffer(terminal, "a prompt longer than twenty characters");
+            Ui.WaitUntil(() => Screen(terminal).Contains("You said: @\""));
+
+            PromptHistoryEntry entry = new PromptHistoryRepository(main.Database.Factory).Search(project.Id).Single();
+            string file = entry.PromptText.Substring(2, entry.PromptText.Length - 3);
+            Assert.Equal("a prompt longer than twenty characters", File.ReadAllText(file));
+
+            Document tab = Tabs.Documents.OfType<Document>().Single(d => d.Control == terminal);
+            using (var answers = new ModalAnswers(ModalAnswers.Reply(DialogResult.No), ModalAnswers.Reply(DialogResult.Yes)))
+            {
+                Tabs.Controller.Close(tab);
+                Ui.Pump();
+                Assert.True(terminal.IsSessionAlive);
+                Tabs.Controller.Close(tab);
+                Ui.Pump();
+                Assert.Equal(new[] { "Close Terminal", "Close Terminal" }, answers.Captions);
+            }
+            Assert.True(terminal.IsDisposed);
+            Assert.False(new TerminalSessionRepository(main.Database.Factory).GetById(terminal.SessionId.Value).IsActive);
+        }
+
+        [Fact]
+        public void TheAutoTestSwitchOpensATerminalForTheProjectNamed()
+        {
+            // Program.Main, given --autotest <path>, finds the project of that path and does this on Shown.
+            Project named = new ProjectRepository(main.Database.Factory).GetAll().Single(p => p.Path == project.Path);
+            Program.SetCurrentProject(null);
+            main.Form.AutoTestEnhancedTerminal(named);
+
+            EnhancedTerminalDocument terminal = main.Form.EnhancedTerminalDocuments.Single();
+            Assert.Equal(project.Id, terminal.BoundProjectId);
+            Ui.WaitUntil(() => terminal.IsSessionAlive && Screen(terminal).Contains(project.Path));
+        }
+    }
+}
