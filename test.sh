@@ -8,4 +8,4 @@ packages="$(dotnet nuget locals global-packages --list | sed 's/^global-packages
 runner="$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 home="$(mktemp -d)"
 trap 'rm -rf "$home"' EXIT
-PATH="$PWD/stubs/claude:$PWD/stubs/schtasks:$PATH" HOME="$home" xvfb-run -a mono "$runner" tests/ZaldeRix.Tests/bin/Release/net48/ZaldeRix.Tests.dll "$@"
+PATH="$PWD/stubs/claude:$PWD/stubs/schtasks:$PATH" HOME="$home" xvfb-run -a -s "-screen 0 1920x1080x24" mono "$runner" tests/ZaldeRix.Tests/bin/Release/net48/ZaldeRix.Tests.dll "$@"
