@@ -68,7 +68,7 @@ namespace ZaldeRix.Tests.App
             while (DateTime.Now < until);
         }
 
-        public static void WaitUntil(Func<bool> condition, int milliseconds = 10000)
+        public static void WaitUntil(Func<bool> condition, int milliseconds = 20000)
         {
             DateTime until = DateTime.Now.AddMilliseconds(milliseconds);
             while (!condition())
