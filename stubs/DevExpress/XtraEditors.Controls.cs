@@ -767,60 +767,38 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class XtraOpenFileDialog : Component
+    /// <summary>A WinForms common dialog behind a DevExpress dialog's name.</summary>
+    public abstract class XtraCommonDialog<TDialog> : Component where TDialog : CommonDialog, new()
     {
-        private readonly OpenFileDialog _dialog = new OpenFileDialog();
+        protected TDialog Dialog { get; } = new TDialog();
 
-        public string Filter { get => _dialog.Filter; set => _dialog.Filter = value; }
-        public string FileName { get => _dialog.FileName; set => _dialog.FileName = value; }
-
-        public DialogResult ShowDialog(IWin32Window owner) => _dialog.ShowDialog(owner);
+        public DialogResult ShowDialog(IWin32Window owner) => Dialog.ShowDialog(owner);
 
         protected override void Dispose(bool disposing)
         {
             if (disposing)
             {
-                _dialog.Dispose();
+                Dialog.Dispose();
             }
             base.Dispose(disposing);
         }
     }
 
-    public class XtraSaveFileDialog : Component
+    public class XtraOpenFileDialog : XtraCommonDialog<OpenFileDialog>
     {
-        private readonly SaveFileDialog _dialog = new SaveFileDialog();
-
-        public string Filter { get => _dialog.Filter; set => _dialog.Filter = value; }
-        public string FileName { get => _dialog.FileName; set => _dialog.FileName = value; }
-        public string DefaultExt { get => _dialog.DefaultExt; set => _dialog.DefaultExt = value; }
-
-        public DialogResult ShowDialog(IWin32Window owner) => _dialog.ShowDialog(owner);
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing)
-            {
-                _dialog.Dispose();
-            }
-            base.Dispose(disposing);
-        }
+        public string Filter { get => Dialog.Filter; set => Dialog.Filter = value; }
+        public string FileName { get => Dialog.FileName; set => Dialog.FileName = value; }
     }
 
-    public class XtraFolderBrowserDialog : Component
+    public class XtraSaveFileDialog : XtraCommonDialog<SaveFileDialog>
     {
-        private readonly FolderBrowserDialog _dialog = new FolderBrowserDialog();
+        public string Filter { get => Dialog.Filter; set => Dialog.Filter = value; }
+        public string FileName { get => Dialog.FileName; set => Dialog.FileName = value; }
+        public string DefaultExt { get => Dialog.DefaultExt; set => Dialog.DefaultExt = value; }
+    }
 
-        public string SelectedPath { get => _dialog.SelectedPath; set => _dialog.SelectedPath = value; }
-
-        public DialogResult ShowDialog(IWin32Window owner) => _dialog.ShowDialog(owner);
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing)
-            {
-                _dialog.Dispose();
-            }
-            base.Dispose(disposing);
-        }
+    public class XtraFolderBrowserDialog : XtraCommonDialog<FolderBrowserDialog>
+    {
+        public string SelectedPath { get => Dialog.SelectedPath; set => Dialog.SelectedPath = value; }
     }
 }

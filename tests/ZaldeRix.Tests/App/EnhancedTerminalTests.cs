@@ -11,7 +11,6 @@ using ZaldeRix.App.Forms.EnhancedTerminal;
 using ZaldeRix.App.Forms.TerminalMonitor;
 using ZaldeRix.App.Windowing;
 using ZaldeRix.Core.Models;
-using ZaldeRix.Core.ProjectManagement;
 using ZaldeRix.Core.Terminal;
 using ZaldeRix.Data.Repositories;
 
@@ -20,22 +19,12 @@ namespace ZaldeRix.Tests.App
     /// <summary>The Enhanced Terminal opened from the side menu, running the claude stand-in.</summary>
     public class EnhancedTerminalTests : IDisposable
     {
-        private readonly MainWindow main = new MainWindow();
-        private readonly Project project;
+        private readonly ProjectWindow main = new ProjectWindow();
 
-        public EnhancedTerminalTests()
-        {
-            var service = new ProjectManagerService(new GroupRepository(main.Database.Factory), new ProjectRepository(main.Database.Factory));
-            string folder = Path.Combine(main.Database.Folder, "site");
-            Directory.CreateDirectory(folder);
-            project = service.AddProject("Site", service.AddGroup("Work", null, null).Id, folder);
-            Program.SetCurrentProject(project);
-        }
+        private Project project => main.Project;
 
         public void Dispose()
         {
-            foreach (EnhancedTerminalDocument terminal in main.Form.EnhancedTerminalDocuments.ToList())
-                terminal.ShutdownSession();
             main.Dispose();
         }
 
@@ -66,7 +55,7 @@ namespace ZaldeRix.Tests.App
             EnhancedTerminalDocument terminal = OpenTerminal();
             var statuses = new List<TerminalStatus>();
             terminal.StatusChanged += (s, status) => statuses.Add(status);
-            TerminalSession session = new TerminalSessionRepository(main.Database.Factory).GetById(terminal.SessionId.Value);
+            TerminalSession session = new TerminalSessionRepository(main.Factory).GetById(terminal.SessionId.Value);
             Assert.Equal((project.Id, "Site", true, false), (session.ProjectId, session.Label, session.IsActive, session.SkipPermissions));
             Assert.Contains("site", Screen(terminal));
 
@@ -76,7 +65,7 @@ namespace ZaldeRix.Tests.App
 
             Assert.Equal(string.Empty, Ui.Find<MemoEdit>(terminal, "txtBuffer").Text);
             Assert.Contains("You said: explain the build", terminal.LastReplyText);
-            PromptHistoryEntry entry = new PromptHistoryRepository(main.Database.Factory).Search(project.Id).Single();
+            PromptHistoryEntry entry = new PromptHistoryRepository(main.Factory).Search(project.Id).Single();
             Assert.Equal(("explain the build", PromptSource.Send, terminal.SessionId), (entry.PromptText, entry.Source, entry.TerminalSessionId));
             Assert.Contains(main.Form.TerminalStateRegistry.GetAll(), t => t.Label == "Site" && t.Status == TerminalStatus.Idle);
 
@@ -98,7 +87,7 @@ namespace ZaldeRix.Tests.App
             SendBuffer(terminal, "a prompt longer than twenty characters");
             Ui.WaitUntil(() => Screen(terminal).Contains("You said: @\""));
 
-            PromptHistoryEntry entry = new PromptHistoryRepository(main.Database.Factory).Search(project.Id).Single();
+            PromptHistoryEntry entry = new PromptHistoryRepository(main.Factory).Search(project.Id).Single();
             string file = entry.PromptText.Substring(2, entry.PromptText.Length - 3);
             Assert.Equal("a prompt longer than twenty characters", File.ReadAllText(file));
 
@@ -113,14 +102,14 @@ namespace ZaldeRix.Tests.App
                 Assert.Equal(new[] { "Close Terminal", "Close Terminal" }, answers.Captions);
             }
             Assert.True(terminal.IsDisposed);
-            Assert.False(new TerminalSessionRepository(main.Database.Factory).GetById(terminal.SessionId.Value).IsActive);
+            Assert.False(new TerminalSessionRepository(main.Factory).GetById(terminal.SessionId.Value).IsActive);
         }
 
         [Fact]
         public void TheAutoTestSwitchOpensATerminalForTheProjectNamed()
         {
             // Program.Main, given --autotest <path>, finds the project of that path and does this on Shown.
-            Project named = new ProjectRepository(main.Database.Factory).GetAll().Single(p => p.Path == project.Path);
+            Project named = new ProjectRepository(main.Factory).GetAll().Single(p => p.Path == project.Path);
             Program.SetCurrentProject(null);
             main.Form.AutoTestEnhancedTerminal(named);
 

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraBars.Docking2010.Views.Tabbed;
@@ -9,7 +8,6 @@ using ZaldeRix.App.Forms.EnhancedTerminal;
 using ZaldeRix.App.Forms.ScheduledPrompts;
 using ZaldeRix.App.Windowing;
 using ZaldeRix.Core.Models;
-using ZaldeRix.Core.ProjectManagement;
 using ZaldeRix.Core.Terminal;
 using ZaldeRix.Data.Repositories;
 
@@ -18,23 +16,18 @@ namespace ZaldeRix.Tests.App
     /// <summary>Scheduled entries made in their screens and run by the main window's AliveSchedulerService.</summary>
     public class ScheduledPromptsTests : IDisposable
     {
-        private readonly MainWindow main = new MainWindow();
-        private readonly Project project;
+        private readonly ProjectWindow main = new ProjectWindow();
         private readonly ScheduledPromptRepository repository;
 
         public ScheduledPromptsTests()
         {
-            var service = new ProjectManagerService(new GroupRepository(main.Database.Factory), new ProjectRepository(main.Database.Factory));
-            string folder = Path.Combine(main.Database.Folder, "site");
-            Directory.CreateDirectory(folder);
-            project = service.AddProject("Site", service.AddGroup("Work", null, null).Id, folder);
-            repository = new ScheduledPromptRepository(main.Database.Factory);
+            repository = new ScheduledPromptRepository(main.Factory);
         }
+
+        private Project project => main.Project;
 
         public void Dispose()
         {
-            foreach (EnhancedTerminalDocument terminal in main.Form.EnhancedTerminalDocuments.ToList())
-                terminal.ShutdownSession();
             main.Dispose();
         }
 
@@ -85,7 +78,7 @@ namespace ZaldeRix.Tests.App
             Assert.Equal(2, repository.GetStepRuns(run.Id).Count(s => s.Status == ScheduledStepStatus.Completed));
             EnhancedTerminalDocument chain = main.Form.EnhancedTerminalDocuments.Single();
             Assert.Equal(project.Id, chain.BoundProjectId);
-            Assert.Equal(new[] { "second task", "first task" }, new PromptHistoryRepository(main.Database.Factory).Search(project.Id).Select(h => h.PromptText));
+            Assert.Equal(new[] { "second task", "first task" }, new PromptHistoryRepository(main.Factory).Search(project.Id).Select(h => h.PromptText));
 
             Ui.Field<TabbedView>(main.Form, "tabbedView1").ActivateDocument(document);
             Ui.Field<DevExpress.XtraGrid.Views.Grid.GridView>(document, "gridViewEntries").FocusedRowHandle = 0;
@@ -133,7 +126,6 @@ namespace ZaldeRix.Tests.App
         [Fact]
         public void AnOnlineEntryRunsInTheTerminalItWasScheduledFrom()
         {
-            Program.SetCurrentProject(project);
             Ui.Invoke(main.Form, "navEnhancedTerminal_Click", null, EventArgs.Empty);
             EnhancedTerminalDocument terminal = main.Form.EnhancedTerminalDocuments.Single();
             Ui.WaitUntil(() => terminal.IsSessionAlive);
@@ -157,7 +149,7 @@ namespace ZaldeRix.Tests.App
             Ui.WaitUntil(() => completed == entry.Id, 60000);
             Assert.Equal(ScheduledRunOutcome.Completed, repository.GetRuns(entry.Id).Single().Outcome);
             Assert.Single(main.Form.EnhancedTerminalDocuments);
-            PromptHistoryEntry sent = new PromptHistoryRepository(main.Database.Factory).Search(project.Id).Single();
+            PromptHistoryEntry sent = new PromptHistoryRepository(main.Factory).Search(project.Id).Single();
             Assert.Equal(("check the logs", PromptSource.Scheduled, terminal.SessionId), (sent.PromptText, sent.Source, sent.TerminalSessionId));
             Assert.Contains("You said: check the logs", repository.GetStepRuns(repository.GetRuns(entry.Id).Single().Id).Single().LastReplyText);
         }

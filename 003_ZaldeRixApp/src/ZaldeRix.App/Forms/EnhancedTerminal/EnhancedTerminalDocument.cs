@@ -178,6 +178,11 @@ namespace ZaldeRix.App.Forms.EnhancedTerminal
                 _registry.Unregister(_terminalId);
                 _registry = null;
             }
+            MarkSessionInactive();
+        }
+
+        private void MarkSessionInactive()
+        {
             if (SessionId.HasValue && !_projectDeleted)
                 new TerminalSessionRepository(_connectionFactory).UpdateActivity(SessionId.Value, DateTime.UtcNow, false);
         }
@@ -482,8 +487,7 @@ namespace ZaldeRix.App.Forms.EnhancedTerminal
 
         private void terminal_SessionExited(object sender, int exitCode)
         {
-            if (SessionId.HasValue && !_projectDeleted)
-                new TerminalSessionRepository(_connectionFactory).UpdateActivity(SessionId.Value, DateTime.UtcNow, false);
+            MarkSessionInactive();
         }
 
         private void Registry_StatusChanged(object sender, TerminalStateChangedEventArgs e)
