@@ -757,8 +757,8 @@ namespace DevExpress.XtraEditors
             {
                 var label = new Label { Text = prompt, Location = new Point(12, 12), AutoSize = true };
                 var box = new TextBox { Text = defaultResponse ?? string.Empty, Location = new Point(12, 36), Width = 336 };
-                var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(192, 72) };
-                var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(273, 72) };
+                var ok = new Button { Text = Localizer.Active.GetLocalizedString(StringId.OK), DialogResult = DialogResult.OK, Location = new Point(192, 72) };
+                var cancel = new Button { Text = Localizer.Active.GetLocalizedString(StringId.Cancel), DialogResult = DialogResult.Cancel, Location = new Point(273, 72) };
                 form.Controls.AddRange(new Control[] { label, box, ok, cancel });
                 form.AcceptButton = ok;
                 form.CancelButton = cancel;
