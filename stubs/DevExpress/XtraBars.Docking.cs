@@ -314,7 +314,8 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
 
     /// <summary>
     /// Documents as the pages of a TabControl. Headers are drawn with the document's header colour
-    /// and a close mark; a click on the mark (or a middle click on the header) closes the document.
+    /// and a close mark at their left; a click on the mark (or a middle click on the header) closes the
+    /// document. The right end of a header is left free for a badge that the project lays over it.
     /// </summary>
     public class TabbedView : BaseView
     {
@@ -324,7 +325,7 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
         {
             Dock = DockStyle.Fill,
             DrawMode = TabDrawMode.OwnerDrawFixed,
-            Padding = new Point(CloseMarkWidth, 4),
+            Padding = new Point(CloseMarkWidth + 10, 4),
             ShowToolTips = true
         };
 
@@ -409,7 +410,7 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
         private Rectangle CloseMarkBounds(int index)
         {
             var tab = _tabs.GetTabRect(index);
-            return new Rectangle(tab.Right - CloseMarkWidth - 2, tab.Top, CloseMarkWidth, tab.Height);
+            return new Rectangle(tab.Left + 2, tab.Top, CloseMarkWidth, tab.Height);
         }
 
         private void OnDrawTab(object sender, DrawItemEventArgs e)
@@ -423,7 +424,7 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
             }
             var fore = back.GetBrightness() < 0.5f ? Color.White : Color.Black;
             var font = e.Index == _tabs.SelectedIndex ? new Font(_tabs.Font, FontStyle.Bold) : _tabs.Font;
-            var textBounds = new Rectangle(e.Bounds.X + 4, e.Bounds.Y, e.Bounds.Width - CloseMarkWidth - 6, e.Bounds.Height);
+            var textBounds = new Rectangle(e.Bounds.X + CloseMarkWidth + 4, e.Bounds.Y, e.Bounds.Width - 2 * CloseMarkWidth - 6, e.Bounds.Height);
             TextRenderer.DrawText(e.Graphics, document.Caption, font, textBounds, fore, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
             TextRenderer.DrawText(e.Graphics, "×", _tabs.Font, CloseMarkBounds(e.Index), fore, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
             if (font != _tabs.Font)

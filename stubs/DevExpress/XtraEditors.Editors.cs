@@ -6,6 +6,7 @@ using System.Collections;
 using System.Drawing;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
@@ -139,6 +140,15 @@ namespace DevExpress.XtraEditors
             Inner.TextChanged += (s, e) => RaiseEditValueChanged();
             Inner.GotFocus += (s, e) => ApplyProperties();
             Inner.LostFocus += (s, e) => ApplyProperties();
+            Inner.KeyPress += (s, e) =>
+            {
+                // Mono's TextBox breaks a typed line with a bare "\n"; the real control gives "\r\n".
+                if (e.KeyChar == '\r' && !e.Handled && !Properties.ReadOnly)
+                {
+                    e.Handled = true;
+                    ((TextBox)Inner).SelectedText = "\r\n";
+                }
+            };
             Inner.Dock = DockStyle.None;
         }
 
@@ -171,10 +181,21 @@ namespace DevExpress.XtraEditors
     /// <summary>A number box (a NumericUpDown); MinValue = MaxValue = 0 means no bounds.</summary>
     public class SpinEdit : TextEdit
     {
+        // The value the designer, the code or the user gave: the limits set later keep it where it fits them.
+        private decimal _value;
+        private bool _applying;
+
         public SpinEdit()
             : base(new RepositoryItemSpinEdit(), new NumericUpDown { Minimum = decimal.MinValue, Maximum = decimal.MaxValue })
         {
-            Box.ValueChanged += (s, e) => RaiseEditValueChanged();
+            Box.ValueChanged += (s, e) =>
+            {
+                if (!_applying)
+                {
+                    _value = Box.Value;
+                }
+                RaiseEditValueChanged();
+            };
         }
 
         public new RepositoryItemSpinEdit Properties => (RepositoryItemSpinEdit)base.Properties;
@@ -182,7 +203,11 @@ namespace DevExpress.XtraEditors
         public decimal Value
         {
             get => Box.Value;
-            set => Box.Value = Math.Max(Box.Minimum, Math.Min(Box.Maximum, value));
+            set
+            {
+                Box.Value = Math.Max(Box.Minimum, Math.Min(Box.Maximum, value));
+                _value = value;
+            }
         }
 
         public override object EditValue
@@ -197,8 +222,11 @@ namespace DevExpress.XtraEditors
         {
             base.ApplyProperties();
             bool unbounded = Properties.MinValue == 0m && Properties.MaxValue == 0m;
+            _applying = true;
             Box.Minimum = unbounded ? decimal.MinValue : Properties.MinValue;
             Box.Maximum = unbounded ? decimal.MaxValue : Properties.MaxValue;
+            Box.Value = Math.Max(Box.Minimum, Math.Min(Box.Maximum, _value));
+            _applying = false;
             Box.ReadOnly = Properties.ReadOnly;
         }
     }
@@ -218,6 +246,11 @@ namespace DevExpress.XtraEditors
         {
             Picker.ValueChanged += (s, e) => EditValue = Picker.Value;
             Picker.CloseUp += (s, e) => EditValue = Picker.Value;
+            // Mono's picker raises no CloseUp: a day picked in its calendar, the one it already shows included, is taken from the calendar.
+            if (typeof(DateTimePicker).GetField("month_calendar", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(Picker) is MonthCalendar calendar)
+            {
+                calendar.DateSelected += (s, e) => EditValue = Picker.Value;
+            }
         }
 
         public new RepositoryItemDateEdit Properties => (RepositoryItemDateEdit)base.Properties;

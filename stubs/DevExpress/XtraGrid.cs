@@ -807,7 +807,16 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             if (!_rebinding && e.RowIndex >= 0 && _grid.Columns[e.ColumnIndex].Tag is GridColumn column)
             {
-                CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(e.RowIndex, column, _grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value));
+                var args = new CellValueChangedEventArgs(e.RowIndex, column, _grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value);
+                // Raised once the DataGridView's commit is over, as the real grid does: the handler may reload the rows.
+                if (_grid.IsHandleCreated)
+                {
+                    _grid.BeginInvoke(new Action(() => CellValueChanged?.Invoke(this, args)));
+                }
+                else
+                {
+                    CellValueChanged?.Invoke(this, args);
+                }
             }
         }
 

@@ -26,7 +26,6 @@ namespace Microsoft.Web.WebView2.WinForms
                 Multiline = true,
                 ReadOnly = true,
                 ScrollBars = ScrollBars.Vertical,
-                Dock = DockStyle.Fill,
                 BorderStyle = BorderStyle.None,
                 BackColor = Color.White
             };
@@ -68,6 +67,13 @@ namespace Microsoft.Web.WebView2.WinForms
         {
             base.OnGotFocus(e);
             _view.Focus();
+        }
+
+        /// <summary>Places the text box by hand: Mono keeps a docked multi-line TextBox at one line's height inside a plain Control.</summary>
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            base.OnLayout(levent);
+            _view.Bounds = ClientRectangle;
         }
 
         protected override void OnResize(System.EventArgs e)
