@@ -100,15 +100,15 @@ namespace ZaldeRix.Tests.Core
             var history = new List<TerminalTransition>
             {
                 At(TerminalStatus.Working, 0),
-                At(TerminalStatus.Waiting, 5),
+                At(TerminalStatus.WaitingForUser, 5),
                 At(TerminalStatus.Working, 10),
-                At(TerminalStatus.Waiting, 12),
+                At(TerminalStatus.WaitingForUser, 12),
                 At(TerminalStatus.BackgroundActive, 13),
                 At(TerminalStatus.Working, 14),
             };
 
             Assert.Equal(TimeSpan.FromMinutes(10), TerminalElapsedTimeCalculator.SinceLastWorkingStarted(history, t0.AddMinutes(20)));
-            history.Add(At(TerminalStatus.Waiting, 15));
+            history.Add(At(TerminalStatus.WaitingForUser, 15));
             Assert.Equal(TimeSpan.Zero, TerminalElapsedTimeCalculator.SinceLastWorkingStarted(history, t0.AddMinutes(20)));
             Assert.Equal(TimeSpan.Zero, TerminalElapsedTimeCalculator.SinceLastWorkingStarted(null, t0));
         }

@@ -28,7 +28,7 @@ namespace ZaldeRix.Core.Terminal
             for (int i = history.Count - 1; i >= 0; i--)
             {
                 var entry = history[i];
-                if (entry.Status == TerminalStatus.Waiting)
+                if (entry.Status == TerminalStatus.WaitingForUser)
                 {
                     // 直後が BackgroundActive なら同じ作業の続きとして遡り続ける
                     if (i + 1 < history.Count && history[i + 1].Status == TerminalStatus.BackgroundActive)

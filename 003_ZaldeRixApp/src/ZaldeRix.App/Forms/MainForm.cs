@@ -379,7 +379,7 @@ namespace ZaldeRix.App.Forms
                     statusOverlay.Animate();
                 }
             }
-            ShowStatus(TerminalStatus.Online);
+            ShowStatus(TerminalStatus.Idle);
             document.StatusChanged += (s, status) => ShowStatus(status);
             document.Disposed += (s, args) =>
             {
@@ -618,7 +618,7 @@ namespace ZaldeRix.App.Forms
                     statusOverlay.Animate();
                 }
             }
-            ShowStatus(TerminalStatus.Online);
+            ShowStatus(TerminalStatus.Idle);
             document.StatusChanged += (s, status) => ShowStatus(status);
             document.Disposed += (s, args) =>
             {

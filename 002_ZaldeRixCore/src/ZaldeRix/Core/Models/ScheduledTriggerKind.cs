@@ -5,6 +5,5 @@ namespace ZaldeRix.Core.Models
         Online,
         Alive,
         Crypt,
-        Once = Online,
     }
 }

@@ -8,9 +8,5 @@ namespace ZaldeRix.Core.Terminal
         BackgroundActive,
         Error,
         Completed,
-        Online = Idle,
-        Waiting = WaitingForUser,
-        WaitingForPermission = WaitingForUser,
-        WaitingForInput = WaitingForUser,
     }
 }

@@ -49,7 +49,7 @@ namespace ZaldeRix.App.Forms.EnhancedTerminal
 
             entry = new ScheduledPrompt
             {
-                TriggerKind = ScheduledTriggerKind.Once,
+                TriggerKind = ScheduledTriggerKind.Online,
                 Name = string.IsNullOrWhiteSpace(txtName.Text)
                     ? Localizer2.A("ScheduleOnlinePromptDialog.default.Name", "Online prompt", Array.Empty<object>())
                     : txtName.Text,

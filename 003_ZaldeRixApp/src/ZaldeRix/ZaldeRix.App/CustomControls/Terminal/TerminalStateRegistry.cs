@@ -229,7 +229,7 @@ namespace ZaldeRix.App.CustomControls.Terminal
                     SetStatus(tid, TerminalStatus.Working);
                     break;
                 case "PostToolUse":
-                    SetStatus(tid, TerminalStatus.WaitingForPermission, transcriptPath);
+                    SetStatus(tid, TerminalStatus.WaitingForUser, transcriptPath);
                     break;
                 case "Stop":
                     SetStatus(tid, TerminalStatus.Idle, transcriptPath);
@@ -242,7 +242,7 @@ namespace ZaldeRix.App.CustomControls.Terminal
                     {
                         if (createdAt == StringTable.GetString150())
                         {
-                            SetStatus(tid, TerminalStatus.WaitingForInput);
+                            SetStatus(tid, TerminalStatus.WaitingForUser);
                         }
                         else if (createdAt == StringTable.GetString151() && GetStatus(tid) != TerminalStatus.Completed)
                         {
