@@ -124,6 +124,39 @@ namespace ZaldeRix.Tests.App
         }
 
         [Fact]
+        public void AnEntryEditedWhileItRunsStaysScheduledAndRunsAtItsNewTime()
+        {
+            ScheduledPromptsDocument document = OpenDocument();
+            Guid? completed = null;
+            main.Form.AliveScheduler.EntryRunCompleted += (s, id) => completed = id;
+            using (new ModalAnswers(NewEntry("edited", false, "go")))
+                Ui.Click(document, "btnNew");
+            ScheduledPrompt entry = Created("edited");
+            Ui.WaitUntil(() => repository.GetById(entry.Id).Status == ScheduledEntryStatus.Fired);
+
+            // Edited while its chain terminal starts: the run is cancelled and the entry moved a few seconds ahead.
+            DateTime later = DateTime.Now.AddSeconds(5);
+            Ui.Field<TabbedView>(main.Form, "tabbedView1").ActivateDocument(document);
+            Ui.Field<DevExpress.XtraGrid.Views.Grid.GridView>(document, "gridViewEntries").FocusedRowHandle = 0;
+            using (new ModalAnswers(form =>
+            {
+                Ui.Find<DateEdit>(form, "dateScheduled").DateTime = later.Date;
+                Ui.Find<TimeEdit>(form, "timeScheduled").Time = later;
+                Ui.Click(form, "btnOk");
+            }))
+            {
+                Ui.Click(document, "btnEdit");
+            }
+
+            Ui.WaitUntil(() => completed == entry.Id);
+            ScheduledPrompt edited = repository.GetById(entry.Id);
+            Assert.Equal(ScheduledEntryStatus.Scheduled, edited.Status);
+            Assert.Equal(later.ToUniversalTime(), edited.ScheduledAtUtc.Value, TimeSpan.FromSeconds(1));
+            Ui.WaitUntil(() => repository.GetById(entry.Id).Status == ScheduledEntryStatus.Completed, 60000);
+            Assert.Equal(new[] { ScheduledRunOutcome.Completed, ScheduledRunOutcome.Failed }, repository.GetRuns(entry.Id).Select(r => r.Outcome).OrderBy(o => o).ToArray());
+        }
+
+        [Fact]
         public void AnOnlineEntryRunsInTheTerminalItWasScheduledFrom()
         {
             Ui.Invoke(main.Form, "navEnhancedTerminal_Click", null, EventArgs.Empty);

@@ -116,7 +116,7 @@ namespace ZaldeRix.App.Scheduling
                 });
         }
 
-        /// <summary>Records how the run ended; a cancelled run is closed out rather than left Running.</summary>
+        /// <summary>Records how the run ended; a cancelled run is closed out rather than left Running, its entry left as whoever cancelled it made it.</summary>
         private void Finish(ScheduledPrompt entry, Task<ScheduledPromptRun> run)
         {
             lock (_running)
@@ -138,7 +138,7 @@ namespace ZaldeRix.App.Scheduling
                 }
             }
 
-            if (_repository.GetById(entry.Id) != null)
+            if (!run.IsCanceled && _repository.GetById(entry.Id) != null)
             {
                 if (entry.RecurrenceKind != RecurrenceKind.None && entry.TriggerKind == ScheduledTriggerKind.Alive && entry.ScheduledAtUtc.HasValue)
                 {
