@@ -93,5 +93,29 @@ namespace ZaldeRix.Tests.App
             }
             Assert.Empty(projects.GetAll());
         }
+
+        [Fact]
+        public void AnIconChosenFromTheShippedGalleryIsStoredForTheProject()
+        {
+            Ui.Click(dialog, "btnAddGroup");
+            Ui.Click(dialog, "btnAddProject");
+            string shown = null;
+            using (new ModalAnswers(form =>
+            {
+                shown = Ui.Find<Label>(form, "lblResultCount").Text;
+                Control first = Ui.Descendants(form).First(c => c.GetType().Name == "IconTile" && c.Visible);
+                Ui.Invoke(form, "Tile_Click", first, EventArgs.Empty);
+                Ui.Click(form, "btnOK");
+            }))
+            {
+                Ui.Click(dialog, "btnChooseIcon");
+            }
+            Ui.Click(dialog, "btnSave");
+
+            Assert.Equal("Filter results: 12 icons", shown);
+            Project project = Assert.Single(projects.GetAll());
+            Assert.Equal(("Colored/Actions/Add_32x32.png", ProjectIconSource.Gallery), (project.Icon, project.IconSource));
+            Assert.NotNull(project.GetImage());
+        }
     }
 }
