@@ -68,7 +68,7 @@ public sealed class TourPopover : Form, ITourWindow
  private string stepFormat, defaultNextText;
 
 
- private bool showProgressRow, showButtonRow;
+ private bool showModeRow, showProgressRow, showButtonRow;
 
 
  private int stepNumber, stepCount;
@@ -268,7 +268,8 @@ public sealed class TourPopover : Form, ITourWindow
 
  private void ApplyMode(TourSpotlightMode mode)
  {
-  modeLabel.Visible = mode != TourSpotlightMode.None;
+  showModeRow = mode != TourSpotlightMode.None;
+  modeLabel.Visible = showModeRow;
   if (mode == TourSpotlightMode.Simulated)
   {
    modeLabel.Text = StringTable.GetString478()
@@ -306,7 +307,7 @@ public sealed class TourPopover : Form, ITourWindow
   int top;
   top = 22;
 
-  if (modeLabel.Visible)
+  if (showModeRow)
   {
    modeLabel.Width = width;
    modeLabel.Location = new Point(left, top);
