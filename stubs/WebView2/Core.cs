@@ -123,6 +123,7 @@ namespace Microsoft.Web.WebView2.Core
         private readonly TextBox _view;
         private readonly Dictionary<string, int> _anchors = new Dictionary<string, int>();
         private TerminalScreen _terminal;
+        private bool _showPending;
 
         internal CoreWebView2(WinForms.WebView2 owner)
         {
@@ -315,11 +316,27 @@ namespace Microsoft.Web.WebView2.Core
             }
         }
 
+        // The text box is redrawn once for the messages that came together (as xterm.js renders once
+        // a frame), not for each chunk: setting all its lines costs milliseconds, and a program may
+        // write one character at a time.
         private void ShowTerminal()
         {
-            _view.Lines = _terminal.Lines();
-            _view.SelectionStart = _view.TextLength;
-            _view.ScrollToCaret();
+            if (_showPending)
+            {
+                return;
+            }
+
+            _showPending = true;
+            Later(() =>
+            {
+                _showPending = false;
+                if (_terminal != null)
+                {
+                    _view.Lines = _terminal.Lines();
+                    _view.SelectionStart = _view.TextLength;
+                    _view.ScrollToCaret();
+                }
+            });
         }
 
         // The columns and rows of the monospace font that fit the control.
