@@ -58,6 +58,40 @@ namespace ZaldeRix.Tests.App
             Ui.Click(form, "btnOk");
         };
 
+        private EnhancedTerminalDocument OpenTerminal()
+        {
+            Ui.Invoke(main.Form, "navEnhancedTerminal_Click", null, EventArgs.Empty);
+            EnhancedTerminalDocument terminal = main.Form.EnhancedTerminalDocuments.Single();
+            Ui.WaitUntil(() => terminal.IsSessionAlive);
+            return terminal;
+        }
+
+        /// <summary>Schedules the prompts from the terminal, due now; each later step gated on Idle for the dwell.</summary>
+        private void ScheduleNowFrom(EnhancedTerminalDocument terminal, int dwellSeconds, params string[] prompts)
+        {
+            using (new ModalAnswers(form =>
+            {
+                Ui.Find<CheckEdit>(form, "radWhenSpecific").Checked = true;
+                Ui.Find<DateEdit>(form, "dateAt").DateTime = DateTime.Now.Date;
+                Ui.Find<TimeEdit>(form, "timeAt").Time = DateTime.Now;
+                var cards = Ui.Field<System.Collections.Generic.List<StepCardControl>>(form, "_cards");
+                for (int i = 0; i < prompts.Length; i++)
+                {
+                    if (i > 0)
+                    {
+                        Ui.Click(cards[i - 1], "btnAddBelow");
+                        cards[i].GateStatusValue = TerminalStatus.Idle;
+                        cards[i].DwellSecondsValue = dwellSeconds;
+                    }
+                    cards[i].PromptTextValue = prompts[i];
+                }
+                Ui.Click(form, "btnOk");
+            }))
+            {
+                Ui.Click(terminal, "btnSchedulePrompt");
+            }
+        }
+
         private ScheduledPrompt Created(string name) => repository.GetAll().Single(e => e.Name == name);
 
         [Fact]
@@ -159,23 +193,10 @@ namespace ZaldeRix.Tests.App
         [Fact]
         public void AnOnlineEntryRunsInTheTerminalItWasScheduledFrom()
         {
-            Ui.Invoke(main.Form, "navEnhancedTerminal_Click", null, EventArgs.Empty);
-            EnhancedTerminalDocument terminal = main.Form.EnhancedTerminalDocuments.Single();
-            Ui.WaitUntil(() => terminal.IsSessionAlive);
+            EnhancedTerminalDocument terminal = OpenTerminal();
             Guid? completed = null;
             main.Form.AliveScheduler.EntryRunCompleted += (s, id) => completed = id;
-
-            using (new ModalAnswers(form =>
-            {
-                Ui.Find<CheckEdit>(form, "radWhenSpecific").Checked = true;
-                Ui.Find<DateEdit>(form, "dateAt").DateTime = DateTime.Now.Date;
-                Ui.Find<TimeEdit>(form, "timeAt").Time = DateTime.Now;
-                Ui.Field<System.Collections.Generic.List<StepCardControl>>(form, "_cards")[0].PromptTextValue = "check the logs";
-                Ui.Click(form, "btnOk");
-            }))
-            {
-                Ui.Click(terminal, "btnSchedulePrompt");
-            }
+            ScheduleNowFrom(terminal, 0, "check the logs");
 
             ScheduledPrompt entry = repository.GetAll().Single();
             Assert.Equal((ScheduledTriggerKind.Online, terminal.SessionId), (entry.TriggerKind, entry.OnlineTerminalSessionId));
@@ -185,6 +206,29 @@ namespace ZaldeRix.Tests.App
             PromptHistoryEntry sent = new PromptHistoryRepository(main.Factory).Search(project.Id).Single();
             Assert.Equal(("check the logs", PromptSource.Scheduled, terminal.SessionId), (sent.PromptText, sent.Source, sent.TerminalSessionId));
             Assert.Contains("You said: check the logs", repository.GetStepRuns(repository.GetRuns(entry.Id).Single().Id).Single().LastReplyText);
+        }
+
+        [Fact]
+        public void ARunCancelledAtAStepGateStaysFailedAfterItsDwellWouldHaveEnded()
+        {
+            EnhancedTerminalDocument terminal = OpenTerminal();
+            Guid? completed = null;
+            main.Form.AliveScheduler.EntryRunCompleted += (s, id) => completed = id;
+            ScheduleNowFrom(terminal, 8, "first", "second");
+
+            ScheduledPrompt entry = repository.GetAll().Single();
+            Ui.WaitUntil(() => repository.GetRuns(entry.Id).SingleOrDefault()?.Detail?.Contains("of dwell left") == true, 60000);
+            ScheduledPromptsDocument document = OpenDocument();
+            Ui.Field<DevExpress.XtraGrid.Views.Grid.GridView>(document, "gridViewEntries").FocusedRowHandle = 0;
+            using (new ModalAnswers(ModalAnswers.Reply(DialogResult.Yes)))
+                Ui.Click(document, "btnCancelEntry");
+            Ui.WaitUntil(() => completed == entry.Id);
+
+            Ui.Pump(5000);
+            ScheduledPromptRun run = repository.GetRuns(entry.Id).Single();
+            Assert.Equal(ScheduledRunOutcome.Failed, run.Outcome);
+            Assert.NotNull(run.FinishedAtUtc);
+            Assert.EndsWith("cancelled", run.Detail);
         }
 
         [Fact]

@@ -256,7 +256,11 @@ namespace ZaldeRix.Core.Scheduling
             terminal.StatusChanged += onStatusChanged;
             Append(run, repository, $"gate: armed, terminal currently {terminal.CurrentStatus}");
             onStatusChanged(terminal, terminal.CurrentStatus);
-            ct.Register(new Action(() => src.TrySetCanceled()));
+            ct.Register(new Action(() =>
+            {
+                stuckWatchdog?.Dispose();
+                leaveAloneAction();
+            }));
             return src.Task;
         }
 
@@ -374,7 +378,13 @@ namespace ZaldeRix.Core.Scheduling
 
             terminal.StatusChanged += onStatusChanged;
             armStuckWatchdog();
-            ct.Register(new Action(() => src.TrySetCanceled()));
+            ct.Register(new Action(() =>
+            {
+                terminal.StatusChanged -= onStatusChanged;
+                settleTimer?.Dispose();
+                stuckWatchdog?.Dispose();
+                src.TrySetCanceled();
+            }));
             return src.Task;
         }
 
