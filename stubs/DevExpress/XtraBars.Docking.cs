@@ -402,6 +402,8 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
                 container.ActiveControl = _tabs;
             }
             _tabs.TabPages.Remove(document.Page);
+            // Mono keeps the selected index when the selected page goes, but leaves the page now at it hidden.
+            _tabs.SelectedTab?.Show();
             document.Control.Dispose();
             document.Page.Dispose();
             return true;
