@@ -106,6 +106,29 @@ namespace ZaldeRix.Tests.App
         }
 
         [Fact]
+        public void TheStatusBadgeShowsOnlyWhileItsTabIsInTheStrip()
+        {
+            // The two side panels leave the documents a narrow strip.
+            Ui.Invoke(main.Form, "navProjectExplorer_Click", null, EventArgs.Empty);
+            Ui.Invoke(main.Form, "navProjectNotes_Click", null, EventArgs.Empty);
+            EnhancedTerminalDocument terminal = OpenTerminal();
+            Form badge = main.Form.OwnedForms.Single(f => f is ZaldeRix.App.CustomControls.TabIconOverlayWindow);
+            Assert.True(badge.Visible);
+
+            OpenTerminal();
+            foreach (string open in new[] { "navTerminalMonitor_Click", "navScheduledPrompts_Click", "navSearcher_Click" })
+                Ui.Invoke(main.Form, open, null, EventArgs.Empty);
+            Ui.Pump(100);
+            Assert.False(badge.Visible);
+
+            Tabs.ActivateDocument(terminal);
+            Ui.Pump(100);
+            var strip = (TabControl)terminal.Parent.Parent;
+            Assert.True(badge.Visible);
+            Assert.True(strip.RectangleToScreen(strip.GetTabRect(strip.SelectedIndex)).Contains(badge.Bounds));
+        }
+
+        [Fact]
         public void TheAutoTestSwitchOpensATerminalForTheProjectNamed()
         {
             // Program.Main, given --autotest <path>, finds the project of that path and does this on Shown.

@@ -53,6 +53,7 @@ namespace ZaldeRix.App.CustomControls
                 _tabs.SizeChanged += OnLayoutChanged;
                 _tabs.ControlAdded += OnLayoutChanged;
                 _tabs.ControlRemoved += OnLayoutChanged;
+                _tabs.Invalidated += OnLayoutChanged;
             }
             if (_host != null)
             {
@@ -83,6 +84,7 @@ namespace ZaldeRix.App.CustomControls
                 _tabs.SizeChanged -= OnLayoutChanged;
                 _tabs.ControlAdded -= OnLayoutChanged;
                 _tabs.ControlRemoved -= OnLayoutChanged;
+                _tabs.Invalidated -= OnLayoutChanged;
             }
             if (_host != null)
             {
@@ -111,7 +113,10 @@ namespace ZaldeRix.App.CustomControls
             {
                 return;
             }
-            Rectangle header = _tabs.RectangleToScreen(_tabs.GetTabRect(index));
+            // A header scrolled out of the strip has no place in it (Mono gives it no height).
+            Rectangle tab = _tabs.GetTabRect(index);
+            Visible = tab.Height > 0 && _tabs.ClientRectangle.Contains(tab);
+            Rectangle header = _tabs.RectangleToScreen(tab);
             int right = header.Right - BadgeSize - 2;
             int middleY = header.Top + (header.Height - BadgeSize) / 2;
             switch (Position)
