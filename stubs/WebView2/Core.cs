@@ -125,6 +125,9 @@ namespace Microsoft.Web.WebView2.Core
         private TerminalScreen _terminal;
         private bool _showPending;
 
+        // The text the terminal's box holds.
+        private string _shown = string.Empty;
+
         internal CoreWebView2(WinForms.WebView2 owner)
         {
             _owner = owner;
@@ -166,7 +169,7 @@ namespace Microsoft.Web.WebView2.Core
             _view.AcceptsTab = true;
             Size grid = FittingGrid();
             _terminal = new TerminalScreen(grid.Width, grid.Height);
-            _view.Text = string.Empty;
+            _view.Text = _shown = string.Empty;
             Later(() =>
             {
                 DOMContentLoaded?.Invoke(this, new CoreWebView2DOMContentLoadedEventArgs());
@@ -332,7 +335,30 @@ namespace Microsoft.Web.WebView2.Core
                 _showPending = false;
                 if (_terminal != null)
                 {
-                    _view.Lines = _terminal.Lines();
+                    // As xterm.js draws only what changed, only the text that differs from what the box
+                    // holds is written: the lines gone from the top of the scrollback are cut, and the
+                    // rest replaced from the first character that differs. Setting all of it costs more
+                    // the longer the session.
+                    string text = string.Join(Environment.NewLine, _terminal.Lines());
+                    int cut = 0;
+                    for (int dropped = _terminal.TakeDropped(); dropped > 0 && cut < _shown.Length; dropped--)
+                    {
+                        int end = _shown.IndexOf(Environment.NewLine, cut, StringComparison.Ordinal);
+                        cut = end < 0 ? _shown.Length : end + Environment.NewLine.Length;
+                    }
+                    int same = 0;
+                    while (cut + same < _shown.Length && same < text.Length && _shown[cut + same] == text[same])
+                    {
+                        same++;
+                    }
+                    if (cut > 0)
+                    {
+                        _view.Select(0, cut);
+                        _view.SelectedText = string.Empty;
+                    }
+                    _view.Select(same, _shown.Length - cut - same);
+                    _view.SelectedText = text.Substring(same);
+                    _shown = text;
                     _view.SelectionStart = _view.TextLength;
                     _view.ScrollToCaret();
                 }

@@ -29,6 +29,9 @@ namespace Microsoft.Web.WebView2.Core
         private int _col;
         private State _state = State.Text;
 
+        // The lines dropped from the top since TakeDropped was last called.
+        private int _dropped;
+
         public TerminalScreen(int cols, int rows)
         {
             Cols = cols;
@@ -78,6 +81,14 @@ namespace Microsoft.Web.WebView2.Core
         public string[] Lines()
         {
             return _lines.Select(line => line.ToString()).ToArray();
+        }
+
+        /// <summary>The number of lines dropped from the top of the scrollback since the last call.</summary>
+        public int TakeDropped()
+        {
+            int dropped = _dropped;
+            _dropped = 0;
+            return dropped;
         }
 
         /// <summary>
@@ -151,6 +162,7 @@ namespace Microsoft.Web.WebView2.Core
             {
                 _lines.RemoveAt(0);
                 _row--;
+                _dropped++;
             }
         }
     }
