@@ -437,9 +437,10 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
 
         private void OnTabsMouseUp(object sender, MouseEventArgs e)
         {
+            // Mono places the headers scrolled out at the strip's left at x = -1, under the first one shown.
             for (int i = 0; i < _tabs.TabCount; i++)
             {
-                if (_tabs.GetTabRect(i).Contains(e.Location)
+                if (_tabs.GetTabRect(i).Left >= 0 && _tabs.GetTabRect(i).Contains(e.Location)
                     && (e.Button == MouseButtons.Middle || (e.Button == MouseButtons.Left && CloseMarkBounds(i).Contains(e.Location))))
                 {
                     Controller.Close(_documents[i]);
