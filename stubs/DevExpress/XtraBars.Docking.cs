@@ -321,7 +321,7 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
     {
         private const int CloseMarkWidth = 16;
 
-        private readonly TabControl _tabs = new TabControl
+        private readonly TabStrip _tabs = new TabStrip
         {
             Dock = DockStyle.Fill,
             DrawMode = TabDrawMode.OwnerDrawFixed,
@@ -331,10 +331,13 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
 
         private readonly List<BaseDocument> _documents = new List<BaseDocument>();
 
+        private int _pressedMark = -1;
+
         public TabbedView()
         {
             Controller = new TabbedViewController(this);
             _tabs.DrawItem += OnDrawTab;
+            _tabs.Pressing += (sender, e) => _pressedMark = MarkAt(e);
             _tabs.MouseUp += OnTabsMouseUp;
         }
 
@@ -435,7 +438,8 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
             }
         }
 
-        private void OnTabsMouseUp(object sender, MouseEventArgs e)
+        /// <summary>The header whose × (for the middle button, whose header) lies under the mouse, or -1.</summary>
+        private int MarkAt(MouseEventArgs e)
         {
             // Mono places the headers scrolled out at the strip's left at x = -1, under the first one shown.
             for (int i = 0; i < _tabs.TabCount; i++)
@@ -443,9 +447,34 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
                 if (_tabs.GetTabRect(i).Left >= 0 && _tabs.GetTabRect(i).Contains(e.Location)
                     && (e.Button == MouseButtons.Middle || (e.Button == MouseButtons.Left && CloseMarkBounds(i).Contains(e.Location))))
                 {
-                    Controller.Close(_documents[i]);
-                    return;
+                    return i;
                 }
+            }
+            return -1;
+        }
+
+        private void OnTabsMouseUp(object sender, MouseEventArgs e)
+        {
+            int index = MarkAt(e);
+            if (index >= 0 && index == _pressedMark)
+            {
+                Controller.Close(_documents[index]);
+            }
+            _pressedMark = -1;
+        }
+
+        /// <summary>
+        /// Mono's TabControl scrolls its strip in its own MouseDown handler, so a press is hit-tested
+        /// in the layout it fell on only before that: Pressing comes first.
+        /// </summary>
+        private sealed class TabStrip : TabControl
+        {
+            public event MouseEventHandler Pressing;
+
+            protected override void OnMouseDown(MouseEventArgs e)
+            {
+                Pressing?.Invoke(this, e);
+                base.OnMouseDown(e);
             }
         }
     }
