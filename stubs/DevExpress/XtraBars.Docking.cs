@@ -332,12 +332,13 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
         private readonly List<BaseDocument> _documents = new List<BaseDocument>();
 
         private int _pressedMark = -1;
+        private Rectangle _pressedBounds;
 
         public TabbedView()
         {
             Controller = new TabbedViewController(this);
             _tabs.DrawItem += OnDrawTab;
-            _tabs.Pressing += (sender, e) => _pressedMark = MarkAt(e);
+            _tabs.Pressing += (sender, e) => _pressedMark = MarkAt(e, out _pressedBounds);
             _tabs.MouseUp += OnTabsMouseUp;
         }
 
@@ -438,14 +439,19 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
             }
         }
 
-        /// <summary>The header whose × (for the middle button, whose header) lies under the mouse, or -1.</summary>
-        private int MarkAt(MouseEventArgs e)
+        /// <summary>The header whose × (for the middle button, whose header) lies under the mouse, or -1; <paramref name="mark"/> is where that lies.</summary>
+        private int MarkAt(MouseEventArgs e, out Rectangle mark)
         {
+            mark = Rectangle.Empty;
+            if (_tabs.OnScrollArrows(e.Location))
+            {
+                return -1;
+            }
             // Mono places the headers scrolled out at the strip's left at x = -1, under the first one shown.
             for (int i = 0; i < _tabs.TabCount; i++)
             {
-                if (_tabs.GetTabRect(i).Left >= 0 && _tabs.GetTabRect(i).Contains(e.Location)
-                    && (e.Button == MouseButtons.Middle || (e.Button == MouseButtons.Left && CloseMarkBounds(i).Contains(e.Location))))
+                mark = e.Button == MouseButtons.Middle ? _tabs.GetTabRect(i) : CloseMarkBounds(i);
+                if (_tabs.GetTabRect(i).Left >= 0 && (e.Button == MouseButtons.Middle || e.Button == MouseButtons.Left) && mark.Contains(e.Location))
                 {
                     return i;
                 }
@@ -455,10 +461,10 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
 
         private void OnTabsMouseUp(object sender, MouseEventArgs e)
         {
-            int index = MarkAt(e);
-            if (index >= 0 && index == _pressedMark)
+            // Mono scrolls a header pressed under the arrows into view: the release is taken where the press saw the mark.
+            if (_pressedMark >= 0 && _pressedBounds.Contains(e.Location))
             {
-                Controller.Close(_documents[index]);
+                Controller.Close(_documents[_pressedMark]);
             }
             _pressedMark = -1;
         }
@@ -469,7 +475,19 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
         /// </summary>
         private sealed class TabStrip : TabControl
         {
+            private const int ScrollArrowSize = 17;
+
             public event MouseEventHandler Pressing;
+
+            /// <summary>
+            /// Whether the point falls on the scroll arrows, two squares that Mono draws over the strip's
+            /// right end, on top of the headers there, while the headers overflow the strip.
+            /// </summary>
+            public bool OnScrollArrows(Point point)
+            {
+                var arrows = new Rectangle(ClientRectangle.Right - 2 * ScrollArrowSize, ClientRectangle.Top + 1, 2 * ScrollArrowSize, ScrollArrowSize);
+                return arrows.Contains(point) && Enumerable.Range(0, TabCount).Any(i => !ClientRectangle.Contains(GetTabRect(i)));
+            }
 
             protected override void OnMouseDown(MouseEventArgs e)
             {
