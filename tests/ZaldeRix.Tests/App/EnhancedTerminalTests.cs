@@ -8,6 +8,7 @@ using DevExpress.XtraBars.Navigation;
 using DevExpress.XtraEditors;
 using Xunit;
 using ZaldeRix.App.Forms.EnhancedTerminal;
+using ZaldeRix.App.Forms.ProjectExplorer;
 using ZaldeRix.App.Forms.TerminalMonitor;
 using ZaldeRix.App.Windowing;
 using ZaldeRix.Core.Models;
@@ -106,9 +107,10 @@ namespace ZaldeRix.Tests.App
         }
 
         [Fact]
-        public void TheStatusBadgeShowsOnlyWhileItsTabIsInTheStrip()
+        public void TheStatusBadgeShowsOnlyWhileItsTabIsInTheStripClearOfItsArrows()
         {
             // The two side panels leave the documents a narrow strip.
+            main.Form.Width = 1400;
             Ui.Invoke(main.Form, "navProjectExplorer_Click", null, EventArgs.Empty);
             Ui.Invoke(main.Form, "navProjectNotes_Click", null, EventArgs.Empty);
             EnhancedTerminalDocument terminal = OpenTerminal();
@@ -124,6 +126,25 @@ namespace ZaldeRix.Tests.App
             Tabs.ActivateDocument(terminal);
             Ui.Pump(100);
             var strip = (TabControl)terminal.Parent.Parent;
+            Assert.True(badge.Visible);
+            Assert.True(strip.RectangleToScreen(strip.GetTabRect(strip.SelectedIndex)).Contains(badge.Bounds));
+
+            // With the strip at its left end, a wider side panel leaves it ending just past the header: its scroll arrows lie over the badge's place.
+            Tabs.ActivateDocument(Tabs.Documents[0].Control);
+            Ui.Pump(100);
+            int index = strip.TabPages.IndexOf((TabPage)terminal.Parent);
+            Control explorer = main.Panels<ProjectExplorerPanel>().Single().Parent.Parent;
+            int widening = strip.ClientSize.Width - strip.GetTabRect(index).Right - 10;
+            explorer.Width += widening;
+            Ui.Pump(100);
+            Assert.True(strip.ClientRectangle.Contains(strip.GetTabRect(index)));
+            Assert.False(badge.Visible);
+
+            // A second panel squeezes the strip and moves it on screen.
+            explorer.Width -= widening;
+            Tabs.ActivateDocument(terminal);
+            Ui.Invoke(main.Form, "navProjectExplorer_Click", null, EventArgs.Empty);
+            Ui.Pump(100);
             Assert.True(badge.Visible);
             Assert.True(strip.RectangleToScreen(strip.GetTabRect(strip.SelectedIndex)).Contains(badge.Bounds));
         }

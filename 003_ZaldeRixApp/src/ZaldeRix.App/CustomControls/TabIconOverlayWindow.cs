@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraBars.Docking2010;
 using DevExpress.XtraBars.Docking2010.Views.Tabbed;
@@ -14,6 +15,9 @@ namespace ZaldeRix.App.CustomControls
     public sealed class TabIconOverlayWindow : Form
     {
         private const int BadgeSize = 16;
+
+        // While the headers overflow the strip, its scroll arrows (two 17-pixel squares) cover its right end.
+        private const int ScrollArrowsWidth = 34;
 
         private readonly AnimatedImageControl _image = new AnimatedImageControl { Dock = DockStyle.Fill };
         private TabControl _tabs;
@@ -51,6 +55,7 @@ namespace ZaldeRix.App.CustomControls
             {
                 _tabs.SelectedIndexChanged += OnLayoutChanged;
                 _tabs.SizeChanged += OnLayoutChanged;
+                _tabs.Move += OnLayoutChanged;
                 _tabs.ControlAdded += OnLayoutChanged;
                 _tabs.ControlRemoved += OnLayoutChanged;
                 _tabs.Invalidated += OnLayoutChanged;
@@ -82,6 +87,7 @@ namespace ZaldeRix.App.CustomControls
             {
                 _tabs.SelectedIndexChanged -= OnLayoutChanged;
                 _tabs.SizeChanged -= OnLayoutChanged;
+                _tabs.Move -= OnLayoutChanged;
                 _tabs.ControlAdded -= OnLayoutChanged;
                 _tabs.ControlRemoved -= OnLayoutChanged;
                 _tabs.Invalidated -= OnLayoutChanged;
@@ -99,7 +105,11 @@ namespace ZaldeRix.App.CustomControls
 
         private void OnLayoutChanged(object sender, EventArgs e)
         {
-            Reposition();
+            // Mono tells where a moved strip lies on screen only after its Move and SizeChanged events.
+            if (IsHandleCreated)
+            {
+                BeginInvoke((Action)Reposition);
+            }
         }
 
         private void Reposition()
@@ -113,9 +123,7 @@ namespace ZaldeRix.App.CustomControls
             {
                 return;
             }
-            // A header scrolled out of the strip has no place in it (Mono gives it no height).
             Rectangle tab = _tabs.GetTabRect(index);
-            Visible = tab.Height > 0 && _tabs.ClientRectangle.Contains(tab);
             Rectangle header = _tabs.RectangleToScreen(tab);
             int right = header.Right - BadgeSize - 2;
             int middleY = header.Top + (header.Height - BadgeSize) / 2;
@@ -134,6 +142,13 @@ namespace ZaldeRix.App.CustomControls
                     Location = new Point(right, middleY);
                     break;
             }
+            // A header scrolled out of the strip has no place in it (Mono gives it no height).
+            Rectangle free = _tabs.ClientRectangle;
+            if (Enumerable.Range(0, _tabs.TabCount).Any(i => !_tabs.ClientRectangle.Contains(_tabs.GetTabRect(i))))
+            {
+                free.Width -= ScrollArrowsWidth;
+            }
+            Visible = tab.Height > 0 && _tabs.ClientRectangle.Contains(tab) && _tabs.RectangleToScreen(free).Contains(Bounds);
         }
     }
 }
