@@ -443,7 +443,7 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
         private int MarkAt(MouseEventArgs e, out Rectangle mark)
         {
             mark = Rectangle.Empty;
-            if (_tabs.OnScrollArrows(e.Location))
+            if ((e.Button != MouseButtons.Left && e.Button != MouseButtons.Middle) || _tabs.OnScrollArrows(e.Location))
             {
                 return -1;
             }
@@ -451,7 +451,7 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
             for (int i = 0; i < _tabs.TabCount; i++)
             {
                 mark = e.Button == MouseButtons.Middle ? _tabs.GetTabRect(i) : CloseMarkBounds(i);
-                if (_tabs.GetTabRect(i).Left >= 0 && (e.Button == MouseButtons.Middle || e.Button == MouseButtons.Left) && mark.Contains(e.Location))
+                if (_tabs.GetTabRect(i).Left >= 0 && mark.Contains(e.Location))
                 {
                     return i;
                 }
