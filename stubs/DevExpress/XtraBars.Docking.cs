@@ -443,15 +443,16 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
         private int MarkAt(MouseEventArgs e, out Rectangle mark)
         {
             mark = Rectangle.Empty;
-            if ((e.Button != MouseButtons.Left && e.Button != MouseButtons.Middle) || _tabs.OnScrollArrows(e.Location))
+            Rectangle arrows = _tabs.ScrollArrows;
+            if ((e.Button != MouseButtons.Left && e.Button != MouseButtons.Middle) || arrows.Contains(e.Location))
             {
                 return -1;
             }
-            // Mono places the headers scrolled out at the strip's left at x = -1, under the first one shown.
-            for (int i = 0; i < _tabs.TabCount; i++)
+            for (int i = _tabs.FirstShown; i < _tabs.TabCount; i++)
             {
                 mark = e.Button == MouseButtons.Middle ? _tabs.GetTabRect(i) : CloseMarkBounds(i);
-                if (_tabs.GetTabRect(i).Left >= 0 && mark.Contains(e.Location))
+                // A header whose × reaches under the arrows shows nothing left of them but a blank.
+                if (mark.Contains(e.Location) && (arrows.IsEmpty || CloseMarkBounds(i).Right <= arrows.Left))
                 {
                     return i;
                 }
@@ -477,17 +478,24 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
         {
             private const int ScrollArrowSize = 17;
 
+            // Where Mono's theme starts the first header shown: the selected one is widened by 2 on each side.
+            private const int FirstHeaderLeft = 2;
+
             public event MouseEventHandler Pressing;
 
             /// <summary>
-            /// Whether the point falls on the scroll arrows, two squares that Mono draws over the strip's
-            /// right end, on top of the headers there, while the headers overflow the strip.
+            /// The scroll arrows, two squares that Mono draws over the strip's right end, on top of the headers
+            /// there, while the headers overflow the strip; empty while they don't.
             /// </summary>
-            public bool OnScrollArrows(Point point)
-            {
-                var arrows = new Rectangle(ClientRectangle.Right - 2 * ScrollArrowSize, ClientRectangle.Top + 1, 2 * ScrollArrowSize, ScrollArrowSize);
-                return arrows.Contains(point) && Enumerable.Range(0, TabCount).Any(i => !ClientRectangle.Contains(GetTabRect(i)));
-            }
+            public Rectangle ScrollArrows => Enumerable.Range(0, TabCount).Any(i => !ClientRectangle.Contains(GetTabRect(i)))
+                ? new Rectangle(ClientRectangle.Right - 2 * ScrollArrowSize, ClientRectangle.Top + 1, 2 * ScrollArrowSize, ScrollArrowSize)
+                : Rectangle.Empty;
+
+            /// <summary>
+            /// The first header shown. Mono lays the first one at the strip's left edge, and leaves those
+            /// scrolled out at its left at x = -1, but the selected one widened from there to x = 0, more at each layout.
+            /// </summary>
+            public int FirstShown => Enumerable.Range(0, TabCount).LastOrDefault(i => GetTabRect(i).Left <= FirstHeaderLeft);
 
             protected override void OnMouseDown(MouseEventArgs e)
             {
