@@ -450,9 +450,10 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
             }
             for (int i = _tabs.FirstShown; i < _tabs.TabCount; i++)
             {
-                mark = e.Button == MouseButtons.Middle ? _tabs.GetTabRect(i) : CloseMarkBounds(i);
+                Rectangle close = CloseMarkBounds(i);
+                mark = e.Button == MouseButtons.Middle ? _tabs.GetTabRect(i) : close;
                 // A header whose × reaches under the arrows shows nothing left of them but a blank.
-                if (mark.Contains(e.Location) && (arrows.IsEmpty || CloseMarkBounds(i).Right <= arrows.Left))
+                if (mark.Contains(e.Location) && (arrows.IsEmpty || close.Right <= arrows.Left))
                 {
                     return i;
                 }
