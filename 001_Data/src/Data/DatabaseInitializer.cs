@@ -30,6 +30,7 @@ namespace ZaldeRix.Data
             using (SQLiteConnection connection = _connectionFactory.CreateOpenConnection())
             {
                 int currentVersion = GetSchemaVersion(connection);
+                using SQLiteTransaction transaction = connection.BeginTransaction();
 
                 if (currentVersion < 1)
                     ApplyVersion1(connection);
@@ -60,6 +61,8 @@ namespace ZaldeRix.Data
 
                 if (currentVersion < CurrentSchemaVersion)
                     SetSchemaVersion(connection, CurrentSchemaVersion);
+
+                transaction.Commit();
             }
         }
 
