@@ -66,8 +66,8 @@ namespace ZaldeRix.Tests.App
             return terminal;
         }
 
-        /// <summary>Schedules the prompts from the terminal, due now; each later step gated on Idle for the dwell.</summary>
-        private void ScheduleNowFrom(EnhancedTerminalDocument terminal, int dwellSeconds, params string[] prompts)
+        /// <summary>Schedules the prompts from the terminal, due now; each later step gated on Idle for the dwell, or left without a gate.</summary>
+        private void ScheduleNowFrom(EnhancedTerminalDocument terminal, int? dwellSeconds, params string[] prompts)
         {
             using (new ModalAnswers(form =>
             {
@@ -80,6 +80,9 @@ namespace ZaldeRix.Tests.App
                     if (i > 0)
                     {
                         Ui.Click(cards[i - 1], "btnAddBelow");
+                    }
+                    if (i > 0 && dwellSeconds.HasValue)
+                    {
                         cards[i].GateStatusValue = TerminalStatus.Idle;
                         cards[i].DwellSecondsValue = dwellSeconds;
                     }
@@ -206,6 +209,21 @@ namespace ZaldeRix.Tests.App
             PromptHistoryEntry sent = new PromptHistoryRepository(main.Factory).Search(project.Id).Single();
             Assert.Equal(("check the logs", PromptSource.Scheduled, terminal.SessionId), (sent.PromptText, sent.Source, sent.TerminalSessionId));
             Assert.Contains("You said: check the logs", repository.GetStepRuns(repository.GetRuns(entry.Id).Single().Id).Single().LastReplyText);
+        }
+
+        [Fact]
+        public void ALaterStepWithoutAGateIsSentOnceThePreviousOneEnds()
+        {
+            EnhancedTerminalDocument terminal = OpenTerminal();
+            Guid? completed = null;
+            main.Form.AliveScheduler.EntryRunCompleted += (s, id) => completed = id;
+            ScheduleNowFrom(terminal, null, "first", "second");
+
+            ScheduledPrompt entry = repository.GetAll().Single();
+            Assert.Null(repository.GetSteps(entry.Id)[1].GateStatus);
+            Ui.WaitUntil(() => completed == entry.Id, 60000);
+            Assert.Equal(ScheduledRunOutcome.Completed, repository.GetRuns(entry.Id).Single().Outcome);
+            Assert.Equal(new[] { "second", "first" }, new PromptHistoryRepository(main.Factory).Search(project.Id).Select(h => h.PromptText));
         }
 
         [Fact]

@@ -61,7 +61,7 @@ namespace ZaldeRix.Core.Scheduling
                     ct.ThrowIfCancellationRequested();
 
                     // Gate on the previous step's terminal holding the step's status for its dwell.
-                    if (i > 0)
+                    if (i > 0 && stepDef.GateStatus.HasValue && stepDef.GateDwellSeconds.HasValue)
                     {
                         Append(run, repository, $"step {i}: waiting on gate ({stepDef.GateStatus}, dwell {stepDef.GateDwellSeconds}s)");
                         TerminalStatus sp = stepDef.GateStatus.Value;
