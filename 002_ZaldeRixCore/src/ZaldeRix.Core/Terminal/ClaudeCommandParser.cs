@@ -73,7 +73,7 @@ namespace ZaldeRix.Core.Terminal
             int maxPositional = 0;
             foreach (Match m in PositionalRegex.Matches(body2))
             {
-                maxPositional = Math.Max(maxPositional, int.Parse(m.Groups[1].Value));
+                if (int.TryParse(m.Groups[1].Value, out int n)) maxPositional = Math.Max(maxPositional, n);
             }
 
             // description 未指定時は本文の先頭段落で補う
