@@ -81,9 +81,9 @@ internal static class CultureSetup
 	/// </summary>
 	private sealed class BarLocalizerAdapter : DevExpress.XtraBars.Localization.BarLocalizer
 	{
-		private readonly DevExpress.XtraBars.Localization.BarLocalizer _FallbackLocalizer;
+		private readonly DevExpress.Utils.Localization.XtraLocalizer<DevExpress.XtraBars.Localization.BarString> _FallbackLocalizer;
 
-		public BarLocalizerAdapter(DevExpress.XtraBars.Localization.BarLocalizer fallbackLocalizer)
+		public BarLocalizerAdapter(DevExpress.Utils.Localization.XtraLocalizer<DevExpress.XtraBars.Localization.BarString> fallbackLocalizer)
 		{
 			_FallbackLocalizer = fallbackLocalizer;
 		}
