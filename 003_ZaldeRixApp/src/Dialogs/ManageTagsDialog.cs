@@ -74,6 +74,8 @@ namespace ZaldeRix.App.Forms.Settings
                 return;
 
             var tag = _tagRepository.GetOrCreate(name);
+            if (_tags.Any(t => t.Id == tag.Id))
+                return;
             _tags.Add(new TagUsage { Id = tag.Id, Name = tag.Name, NoteCount = 0 });
         }
 

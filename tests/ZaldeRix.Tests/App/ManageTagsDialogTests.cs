@@ -51,12 +51,14 @@ namespace ZaldeRix.Tests.App
         public void TagsAreAddedRenamedInPlaceAndDeleted()
         {
             Open();
-            using (new ModalAnswers(form =>
+            Action<Form> urgent = form =>
             {
                 form.Controls.OfType<TextBox>().Single().Text = "urgent";
                 form.DialogResult = DialogResult.OK;
-            }))
+            };
+            using (new ModalAnswers(urgent, urgent))
             {
+                Ui.Click(dialog, "btnAddTag");
                 Ui.Click(dialog, "btnAddTag");
             }
             Assert.Equal("urgent", Assert.Single(tags.GetAll()).Name);
