@@ -390,6 +390,11 @@ namespace ZaldeRix.App.CustomControls.FolderNavigator
 
                 return false;
             }
+            catch (IOException)
+            {
+                chFolders = new String[0];
+                return false;
+            }
         }
 
         /// <summary>
