@@ -224,15 +224,16 @@ namespace Microsoft.Web.WebView2.Core
 
         /// <summary>
         /// Answers the scripts the callers run, as the page would: the terminal's screen reader
-        /// (the first rows of xterm's buffer joined with '\n' and JSON.stringify'd) and scrollIntoView of an element by id. Any other script is taken
-        /// as returning nothing ("null").
+        /// (the rows of xterm's buffer from its top, or from the viewport's where the script adds
+        /// viewportY, joined with '\n', and JSON.stringify'd where the script says so) and
+        /// scrollIntoView of an element by id. Any other script is taken as returning nothing ("null").
         /// </summary>
         public Task<string> ExecuteScriptAsync(string javaScript)
         {
             if (javaScript.Contains("translateToString"))
             {
-                string screen = _terminal == null ? string.Empty : JsonConvert.ToString(string.Join("\n", _terminal.ReadRows()));
-                return Task.FromResult(JsonConvert.ToString(screen));
+                string screen = _terminal == null ? string.Empty : string.Join("\n", _terminal.ReadRows(javaScript.Contains("viewportY") ? _terminal.ViewportY : 0));
+                return Task.FromResult(JsonConvert.ToString(javaScript.Contains("JSON.stringify") ? JsonConvert.ToString(screen) : screen));
             }
 
             Match scroll = Regex.Match(javaScript, @"getElementById\('((?:[^'\\]|\\.)*)'\)\.scrollIntoView");

@@ -91,13 +91,16 @@ namespace Microsoft.Web.WebView2.Core
             return dropped;
         }
 
+        /// <summary>The buffer's line at the top of the screen, as xterm's viewportY while the view follows the output.</summary>
+        public int ViewportY => Math.Max(0, _lines.Count - Rows);
+
         /// <summary>
-        /// The first <see cref="Rows"/> lines of the buffer, as xterm's getLine(y).translateToString(true)
-        /// gives them: the cells written, without the empty ones after them.
+        /// <see cref="Rows"/> lines of the buffer from line <paramref name="first"/>, as xterm's
+        /// getLine(y).translateToString(true) gives them: the cells written, without the empty ones after them.
         /// </summary>
-        public IEnumerable<string> ReadRows()
+        public IEnumerable<string> ReadRows(int first)
         {
-            for (int i = 0; i < Rows; i++)
+            for (int i = first; i < first + Rows; i++)
             {
                 yield return i < _lines.Count ? _lines[i].ToString() : string.Empty;
             }

@@ -366,11 +366,11 @@ namespace ZaldeRix.App.CustomControls.Terminal
   var lines = [];
   var rows = term.rows;
   for (var i = 0; i < rows; i++) {
-    var line = buffer.getLine(i);
+    var line = buffer.getLine(buffer.viewportY + i);
     if (!line) break;
     lines.push(line.translateToString(true));
   }
-  return JSON.stringify(lines.join('\n'));
+  return lines.join('\n');
 })()";
 
             if (!_webViewReady || _webView.CoreWebView2 == null)
@@ -423,6 +423,7 @@ namespace ZaldeRix.App.CustomControls.Terminal
                 Program.CurrentSettings().EnableTerminalContextMenu;
 
             _webView.AllowExternalDrop = false;
+            _webView.AllowDrop = true;
             _webView.DragEnter += WebView_DragEnter;
             _webView.DragDrop += WebView_DragDrop;
 
