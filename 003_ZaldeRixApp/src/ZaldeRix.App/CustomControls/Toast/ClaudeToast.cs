@@ -168,6 +168,9 @@ namespace ZaldeRix.App.CustomControls.Toast
             set { _defaultVerticalPosition = value; }
         }
 
+        private const HorizontalPosition UnsetHorizontalPosition = (HorizontalPosition)(-1);
+        private const VerticalPosition UnsetVerticalPosition = (VerticalPosition)(-1);
+
         private static HorizontalPosition _defaultHorizontalPosition = HorizontalPosition.Center;
         /// <summary>Default horizontal position. Default: Center.</summary>
         public static HorizontalPosition DefaultHorizontalPosition
@@ -230,8 +233,8 @@ namespace ZaldeRix.App.CustomControls.Toast
         /// caller shows it with toast.ShowToast(parent).
         /// </summary>
         public static ClaudeToast Build(string title, string description, ToastType type = ToastType.Info,
-            HorizontalPosition horizontalPosition = HorizontalPosition.Center,
-            VerticalPosition verticalPosition = VerticalPosition.Top,
+            HorizontalPosition horizontalPosition = UnsetHorizontalPosition,
+            VerticalPosition verticalPosition = UnsetVerticalPosition,
             int duration = -1,
             bool? referenceParent = null,
             bool? showProgressBar = null,
@@ -244,8 +247,8 @@ namespace ZaldeRix.App.CustomControls.Toast
                 Title = title,
                 Description = description,
                 Kind = type,
-                PosH = horizontalPosition,
-                PosV = verticalPosition,
+                PosH = horizontalPosition == UnsetHorizontalPosition ? DefaultHorizontalPosition : horizontalPosition,
+                PosV = verticalPosition == UnsetVerticalPosition ? DefaultVerticalPosition : verticalPosition,
             };
 
             toast.Duration = duration >= 0 ? duration : DefaultDuration;
@@ -263,8 +266,8 @@ namespace ZaldeRix.App.CustomControls.Toast
         /// (OnAccept / OnClose) or close it manually.
         /// </summary>
         public static ClaudeToast Show(Form parent, string title, string description, ToastType type = ToastType.Info,
-            HorizontalPosition horizontalPosition = HorizontalPosition.Center,
-            VerticalPosition verticalPosition = VerticalPosition.Top,
+            HorizontalPosition horizontalPosition = UnsetHorizontalPosition,
+            VerticalPosition verticalPosition = UnsetVerticalPosition,
             int duration = -1,
             bool? referenceParent = null,
             bool? showProgressBar = null,
@@ -335,22 +338,22 @@ namespace ZaldeRix.App.CustomControls.Toast
 
         public static ClaudeToast ShowTop(Form parent, string title, string description, ToastType type = ToastType.Info, int duration = -1)
         {
-            return Show(parent, title, description, type, verticalPosition: VerticalPosition.Top, duration: duration);
+            return Show(parent, title, description, type, horizontalPosition: HorizontalPosition.Center, verticalPosition: VerticalPosition.Top, duration: duration);
         }
 
         public static ClaudeToast ShowBottom(Form parent, string title, string description, ToastType type = ToastType.Info, int duration = -1)
         {
-            return Show(parent, title, description, type, verticalPosition: VerticalPosition.Bottom, duration: duration);
+            return Show(parent, title, description, type, horizontalPosition: HorizontalPosition.Center, verticalPosition: VerticalPosition.Bottom, duration: duration);
         }
 
         public static ClaudeToast ShowTopRight(Form parent, string title, string description, ToastType type = ToastType.Info, int duration = -1)
         {
-            return Show(parent, title, description, type, horizontalPosition: HorizontalPosition.Right, duration: duration);
+            return Show(parent, title, description, type, horizontalPosition: HorizontalPosition.Right, verticalPosition: VerticalPosition.Top, duration: duration);
         }
 
         public static ClaudeToast ShowTopLeft(Form parent, string title, string description, ToastType type = ToastType.Info, int duration = -1)
         {
-            return Show(parent, title, description, type, horizontalPosition: HorizontalPosition.Left, duration: duration);
+            return Show(parent, title, description, type, horizontalPosition: HorizontalPosition.Left, verticalPosition: VerticalPosition.Top, duration: duration);
         }
 
         public static ClaudeToast ShowBottomRight(Form parent, string title, string description, ToastType type = ToastType.Info, int duration = -1)
@@ -388,8 +391,8 @@ namespace ZaldeRix.App.CustomControls.Toast
         private string _title = "";
         private string _description = "";
         private ToastType _type = ToastType.Info;
-        private HorizontalPosition _horizontalPosition = HorizontalPosition.Center;
-        private VerticalPosition _verticalPosition;
+        private HorizontalPosition _horizontalPosition = ClaudeToaster.DefaultHorizontalPosition;
+        private VerticalPosition _verticalPosition = ClaudeToaster.DefaultVerticalPosition;
         private int _duration = -1;
         private bool? _referenceParent;
         private bool? _showProgressBar;
