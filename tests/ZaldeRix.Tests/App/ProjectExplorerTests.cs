@@ -1,9 +1,11 @@
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using Xunit;
 using ZaldeRix.App.CustomControls.FolderNavigator;
@@ -111,6 +113,12 @@ namespace ZaldeRix.Tests.App
             using (new ModalAnswers(Type("todo.txt")))
                 Menu("menuRename", "notes.txt");
             Assert.Equal(new[] { "docs", "readme.md", "todo.txt" }, Names);
+            using (var answers = new ModalAnswers(Type("readme.md"), ModalAnswers.Reply(DialogResult.OK)))
+            {
+                Menu("menuRename", "todo.txt");
+                Assert.Equal(new[] { "Rename", "Rename" }, answers.Captions);
+            }
+            Assert.Equal(new[] { "docs", "readme.md", "todo.txt" }, Names);
 
             using (new ModalAnswers(Type("assets")))
                 Menu("menuNewFolder");
@@ -132,6 +140,19 @@ namespace ZaldeRix.Tests.App
             Assert.False(File.Exists(Path.Combine(window.Folder, "readme.md")));
             Ui.Invoke(panel, "contextMenu_Opening", null, new CancelEventArgs());
             Assert.False(Ui.Field<ToolStripMenuItem>(panel, "menuPaste").Enabled);
+        }
+
+        [Fact]
+        public void AFolderDroppedOntoItselfStaysWhereItIs()
+        {
+            DataGridView table = Ui.Find<GridControl>(panel, "gridFiles").Controls.OfType<DataGridView>().Single();
+            Rectangle row = table.GetRowDisplayRectangle(Array.IndexOf(Names, "docs"), false);
+            Point drop = table.PointToScreen(new Point(row.Left + row.Width / 2, row.Top + row.Height / 2));
+            string docs = Path.Combine(window.Folder, "docs");
+            Ui.Invoke(panel, "gridFiles_DragDrop", null, new DragEventArgs(new DataObject(docs), 0, drop.X, drop.Y, DragDropEffects.All, DragDropEffects.Copy));
+            Ui.Pump();
+            Assert.True(File.Exists(Path.Combine(docs, "guide.md")));
+            Assert.Equal(new[] { "docs", "notes.txt", "readme.md" }, Names);
         }
 
         [Fact]

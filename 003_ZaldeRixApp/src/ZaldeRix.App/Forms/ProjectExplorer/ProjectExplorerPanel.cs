@@ -205,13 +205,25 @@ namespace ZaldeRix.App.Forms.ProjectExplorer
                 entry.Name);
             if (string.IsNullOrWhiteSpace(newName) || newName == entry.Name) return;
 
-            if (entry.IsFolder)
+            try
             {
-                Microsoft.VisualBasic.FileIO.FileSystem.RenameDirectory(entry.FullPath, newName);
+                if (entry.IsFolder)
+                {
+                    Microsoft.VisualBasic.FileIO.FileSystem.RenameDirectory(entry.FullPath, newName);
+                }
+                else
+                {
+                    Microsoft.VisualBasic.FileIO.FileSystem.RenameFile(entry.FullPath, newName);
+                }
             }
-            else
+            catch (Exception ex) when (ex is IOException || ex is ArgumentException)
             {
-                Microsoft.VisualBasic.FileIO.FileSystem.RenameFile(entry.FullPath, newName);
+                XtraMessageBox.Show(
+                    this,
+                    ex.Message,
+                    Localizer2.Translate("ProjectExplorerPanel.msg.RenameTitle", "Rename"),
+                    MessageBoxButtons.OK,
+                    MessageBoxIcon.Warning);
             }
             RefreshCurrentFolder();
         }
@@ -332,7 +344,9 @@ namespace ZaldeRix.App.Forms.ProjectExplorer
                 // Internal grid drag (Explorer-view item carries its full path string).
                 var source = (string)e.Data.GetData(typeof(string));
                 var dest = Path.Combine(targetFolder, Path.GetFileName(source));
-                if (!string.Equals(source, dest, StringComparison.OrdinalIgnoreCase))
+                if (!string.Equals(source, dest, StringComparison.OrdinalIgnoreCase)
+                    && !string.Equals(targetFolder, source, StringComparison.OrdinalIgnoreCase)
+                    && !targetFolder.StartsWith(source + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
                 {
                     var uniqueDest = GetUniqueDestinationPath(targetFolder, source);
                     if (Directory.Exists(source))
