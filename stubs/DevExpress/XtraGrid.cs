@@ -584,6 +584,14 @@ namespace DevExpress.XtraGrid.Views.Grid
             return rowHandle >= 0 && rowHandle < Table.RowCount ? Table.Rows[rowHandle].DataBoundItem : null;
         }
 
+        /// <summary>The handle of the row that shows the DataSource's row at <paramref name="listSourceRowIndex"/>, as sorted and grouped.</summary>
+        public int GetRowHandle(int listSourceRowIndex)
+        {
+            var row = SourceRows().ElementAtOrDefault(listSourceRowIndex);
+            var shown = row == null ? null : Table.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => r.DataBoundItem == row);
+            return shown?.Index ?? GridControl.InvalidRowHandle;
+        }
+
         public override int[] GetSelectedRows()
         {
             if (OptionsSelection.MultiSelectMode == GridMultiSelectMode.CheckBoxRowSelect)

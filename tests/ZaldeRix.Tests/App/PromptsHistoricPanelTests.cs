@@ -108,6 +108,10 @@ namespace ZaldeRix.Tests.App
             Ui.Pump();
             Assert.Equal(new[] { "fix the bug in @\"/src/app/main.cs\"", "deploy again", "deploy the site" }, Prompts);
             Assert.False(Ui.Field<GridColumn>(panel, "colSessionId").Visible);
+            panel.BindToProject(project);
+            Assert.Equal("prompt-2.txt", Detail("_caption"));
+            panel.SelectEntryById(Value<PromptHistoryEntry>(1, "Entry").Id);
+            Assert.Equal("deploy again", Value<string>(view.FocusedRowHandle, "Prompt"));
 
             group.Checked = false;
             Ui.Pump();

@@ -188,7 +188,7 @@ namespace ZaldeRix.App.Forms.PromptsHistoric
 			var index = _rows.FindIndex(row => row.Entry.Id == entryId);
 			if (index >= 0)
 			{
-				gridViewEntries.FocusedRowHandle = index;
+				gridViewEntries.FocusedRowHandle = gridViewEntries.GetRowHandle(index);
 			}
 		}
 
@@ -255,7 +255,7 @@ namespace ZaldeRix.App.Forms.PromptsHistoric
 				: EmptyStateKind.Nothing);
 
 			gridViewEntries.FocusedRowHandle = newRows.Count > 0 ? 0 : -1;
-			ShowDetail(newRows.Count > 0 ? newRows[0].Entry : null);
+			ShowDetail((gridViewEntries.GetRow(gridViewEntries.FocusedRowHandle) as PromptRow)?.Entry);
 		}
 
 		private void ShowDetail(PromptHistoryEntry entry)
