@@ -224,7 +224,7 @@ namespace ZaldeRix.App.Scheduling
             {
                 lock (_live)
                     _live.Remove(this);
-                _timer.Dispose();
+                _timer?.Dispose();
             }
         }
 
