@@ -175,7 +175,8 @@ namespace ZaldeRix.App.Tours
             }
 
             var bounds = control.RectangleToScreen(control.ClientRectangle);
-            return form.Bounds.Contains(new Point(bounds.Left + (bounds.Width / 2), bounds.Top + (bounds.Height / 2)));
+            var formBounds = form.Parent != null ? form.Parent.RectangleToScreen(form.Bounds) : form.Bounds;
+            return formBounds.Contains(new Point(bounds.Left + (bounds.Width / 2), bounds.Top + (bounds.Height / 2)));
         }
 
         public static AccordionControlElement FindAccordionElement(AccordionControl accordion, string name)
