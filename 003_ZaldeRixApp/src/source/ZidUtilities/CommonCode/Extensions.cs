@@ -43,7 +43,7 @@ namespace ZidUtilities.CommonCode
             rootElement.SetAttributeValue(VersionAttribute, version.ToString(CultureInfo.InvariantCulture));
             if (value != null)
             {
-                WriteProperties(rootElement, value);
+                WriteValue(rootElement, value);
             }
 
             string? directory = Path.GetDirectoryName(path);
@@ -133,13 +133,20 @@ namespace ZidUtilities.CommonCode
                 return FromText(element.Value, underlying);
             }
 
-            if (typeof(IList).IsAssignableFrom(type))
+            if (type.IsArray || type.IsInterface || typeof(IList).IsAssignableFrom(type))
             {
-                IList list = (IList)Activator.CreateInstance(type);
-                Type itemType = type.IsGenericType ? type.GetGenericArguments()[0] : typeof(object);
+                Type itemType = type.IsArray ? type.GetElementType()! : type.IsGenericType ? type.GetGenericArguments()[0] : typeof(object);
+                Type listType = typeof(List<>).MakeGenericType(itemType);
+                IList list = (IList)Activator.CreateInstance(type.IsArray || type.IsInterface ? listType : type);
                 foreach (XElement itemElement in element.Elements(ItemElement))
                 {
                     list.Add(ReadValue(itemElement, itemType));
+                }
+                if (type.IsArray)
+                {
+                    Array array = Array.CreateInstance(itemType, list.Count);
+                    list.CopyTo(array, 0);
+                    return array;
                 }
                 return list;
             }
