@@ -1,0 +1,8 @@
+namespace ZaldeRix.App.CustomControls.FolderNavigator
+{
+    public enum FolderNavigatorPart
+    {
+        Path,
+        Folder
+    }
+}
