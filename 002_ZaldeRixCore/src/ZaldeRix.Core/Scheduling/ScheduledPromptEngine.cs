@@ -42,8 +42,7 @@ namespace ZaldeRix.Core.Scheduling
             run.StartedAtUtc = DateTime.UtcNow;
             run.Outcome = ScheduledRunOutcome.Running;
 
-            ScheduledPromptRun run2 = run;
-            repository.InsertRun(run2);
+            repository.InsertRun(run);
 
             if (entry.TriggerKind != ScheduledTriggerKind.Crypt)
             {
@@ -64,14 +63,12 @@ namespace ZaldeRix.Core.Scheduling
                     if (i > 0 && stepDef.GateStatus.HasValue && stepDef.GateDwellSeconds.HasValue)
                     {
                         Append(run, repository, $"step {i}: waiting on gate ({stepDef.GateStatus}, dwell {stepDef.GateDwellSeconds}s)");
-                        TerminalStatus sp = stepDef.GateStatus.Value;
-                        int sp2 = stepDef.GateDwellSeconds.Value;
-                        await WaitForGateAsync(terminalHandle, sp, sp2, entry, run, repository, ct).ConfigureAwait(false);
+                        await WaitForGateAsync(terminalHandle, stepDef.GateStatus.Value, stepDef.GateDwellSeconds.Value, entry, run, repository, ct).ConfigureAwait(false);
                         Append(run, repository, $"step {i}: gate satisfied");
                     }
 
-                    terminalHandle = AcquireTerminal(stepDef, coordinator, out bool flag);
-                    Append(run, repository, $"step {i}: acquired terminal (new chain terminal: {flag})");
+                    terminalHandle = AcquireTerminal(stepDef, coordinator, out bool newChainTerminal);
+                    Append(run, repository, $"step {i}: acquired terminal (new chain terminal: {newChainTerminal})");
 
                     ScheduledPromptStepRun stepRun = new ScheduledPromptStepRun();
 
@@ -80,38 +77,33 @@ namespace ZaldeRix.Core.Scheduling
                     stepRun.StepId = stepDef.Id;
                     stepRun.Status = ScheduledStepStatus.Pending;
 
-                    ScheduledPromptStepRun stepRun2 = stepRun;
-
                     if (terminalHandle == null)
                     {
-                        stepRun2.Status = ScheduledStepStatus.Failed;
-                        stepRun2.Detail = "terminal was not available";
-                        repository.InsertStepRun(stepRun2);
+                        stepRun.Status = ScheduledStepStatus.Failed;
+                        stepRun.Detail = "terminal was not available";
+                        repository.InsertStepRun(stepRun);
                         run.Outcome = ScheduledRunOutcome.Failed;
-                        run.FinishedAtUtc = new DateTime?(DateTime.UtcNow);
-                        run.Detail = stepRun2.Detail;
+                        run.FinishedAtUtc = DateTime.UtcNow;
+                        run.Detail = stepRun.Detail;
                         repository.UpdateRun(run);
                         return run;
                     }
 
-                    if (flag)
+                    if (newChainTerminal)
                     {
                         Append(run, repository, $"step {i}: new chain terminal, waiting {NewTerminalStartupDelay.TotalSeconds:F0}s for it to start");
                         await DelayAsync(NewTerminalStartupDelay, ct).ConfigureAwait(false);
                         Append(run, repository, $"step {i}: startup wait over, proceeding");
                     }
 
-                    stepRun2.Status = ScheduledStepStatus.Sent;
-                    stepRun2.WhenSent = new DateTime?(DateTime.UtcNow);
-                    repository.InsertStepRun(stepRun2);
+                    stepRun.Status = ScheduledStepStatus.Sent;
+                    stepRun.WhenSent = DateTime.UtcNow;
+                    repository.InsertStepRun(stepRun);
                     terminalHandle.Send(stepDef.PromptText);
                     Append(run, repository, $"step {i}: sent, now awaiting result");
-                    await AwaitStepResultAsync(terminalHandle, entry, run, stepRun2, repository, ct).ConfigureAwait(false);
+                    await AwaitStepResultAsync(terminalHandle, entry, run, stepRun, repository, ct).ConfigureAwait(false);
                     Append(run, repository, $"step {i}: done");
-                    stepDef = null;
-                    stepRun2 = null;
-                    int num = i;
-                    i = num + 1;
+                    i++;
                 }
             }
             catch (OperationCanceledException) when (!ct.IsCancellationRequested)
@@ -122,14 +114,14 @@ namespace ZaldeRix.Core.Scheduling
             catch (Exception ex) when (!(ex is OperationCanceledException))
             {
                 run.Outcome = ScheduledRunOutcome.Failed;
-                run.FinishedAtUtc = new DateTime?(DateTime.UtcNow);
+                run.FinishedAtUtc = DateTime.UtcNow;
                 run.Detail = ex.GetBaseException().Message;
                 repository.UpdateRun(run);
                 return run;
             }
 
             run.Outcome = ScheduledRunOutcome.Completed;
-            run.FinishedAtUtc = new DateTime?(DateTime.UtcNow);
+            run.FinishedAtUtc = DateTime.UtcNow;
             repository.UpdateRun(run);
             return run;
         }
@@ -201,7 +193,7 @@ namespace ZaldeRix.Core.Scheduling
                     terminal.StatusChanged -= onStatusChanged;
                     Append(run, repository, "gate: terminal reached Error, failing run");
                     run.Outcome = ScheduledRunOutcome.Failed;
-                    run.FinishedAtUtc = new DateTime?(DateTime.UtcNow);
+                    run.FinishedAtUtc = DateTime.UtcNow;
                     run.Detail = terminal.LastReplyText ?? "the gated terminal reached an error.";
                     repository.UpdateRun(run);
                     src.TrySetCanceled();
@@ -281,7 +273,7 @@ namespace ZaldeRix.Core.Scheduling
             {
                 terminal.StatusChanged -= onStatusChanged;
                 stepRun.Status = ScheduledStepStatus.Completed;
-                stepRun.WhenCompleted = new DateTime?(DateTime.UtcNow);
+                stepRun.WhenCompleted = DateTime.UtcNow;
                 stepRun.LastReplyText = terminal.LastReplyText;
                 repository.UpdateStepRun(stepRun);
                 src.TrySetResult(true);
@@ -291,11 +283,11 @@ namespace ZaldeRix.Core.Scheduling
             {
                 terminal.StatusChanged -= onStatusChanged;
                 stepRun.Status = ScheduledStepStatus.Failed;
-                stepRun.WhenCompleted = new DateTime?(DateTime.UtcNow);
+                stepRun.WhenCompleted = DateTime.UtcNow;
                 stepRun.LastReplyText = terminal.LastReplyText;
                 repository.UpdateStepRun(stepRun);
                 run.Outcome = ScheduledRunOutcome.Failed;
-                run.FinishedAtUtc = new DateTime?(DateTime.UtcNow);
+                run.FinishedAtUtc = DateTime.UtcNow;
                 run.Detail = (stepRun.LastReplyText ?? "the terminal reached an error at this step.");
                 repository.UpdateRun(run);
                 src.TrySetCanceled();
@@ -335,7 +327,7 @@ namespace ZaldeRix.Core.Scheduling
                         {
                             inWorkingPhase = true;
                             stepRun.Status = ScheduledStepStatus.Working;
-                            stepRun.WhenWorking = new DateTime?(DateTime.UtcNow);
+                            stepRun.WhenWorking = DateTime.UtcNow;
                             repository.UpdateStepRun(stepRun);
                         }
 
@@ -410,14 +402,14 @@ namespace ZaldeRix.Core.Scheduling
                     Append(run, repository, "stuck: killing the terminal, run timed out");
                     terminal.Kill();
                     run.Outcome = ScheduledRunOutcome.TimedOut;
-                    run.FinishedAtUtc = new DateTime?(DateTime.UtcNow);
+                    run.FinishedAtUtc = DateTime.UtcNow;
                     repository.UpdateRun(run);
                     leaveAloneAction();
                     return;
                 case StuckAction.MarkAndLeaveAlone:
                     Append(run, repository, "stuck: timed out, terminal left alone");
                     run.Outcome = ScheduledRunOutcome.TimedOut;
-                    run.FinishedAtUtc = new DateTime?(DateTime.UtcNow);
+                    run.FinishedAtUtc = DateTime.UtcNow;
                     repository.UpdateRun(run);
                     leaveAloneAction();
                     break;
