@@ -188,14 +188,14 @@ namespace ZaldeRix.App.CustomControls.FolderNavigator
                 return;
             }
 
-            Int32 k = this._historyIndex - 1;
+            Int32 index = this._historyIndex - 1;
             this._navigatingHistory = true;
-            this._historyIndex = k; // before OnPathChange, whose handlers read HasPrevious/HasNext
-            Boolean l = this.NavigateTo(this._history[k], true);
+            this._historyIndex = index; // before OnPathChange, whose handlers read HasPrevious/HasNext
+            Boolean navigated = this.NavigateTo(this._history[index], true);
             this._navigatingHistory = false;
-            if (!l)
+            if (!navigated)
             {
-                this._historyIndex = k + 1;
+                this._historyIndex = index + 1;
             }
         }
 
@@ -206,14 +206,14 @@ namespace ZaldeRix.App.CustomControls.FolderNavigator
                 return;
             }
 
-            Int32 k = this._historyIndex + 1;
+            Int32 index = this._historyIndex + 1;
             this._navigatingHistory = true;
-            this._historyIndex = k; // before OnPathChange, whose handlers read HasPrevious/HasNext
-            Boolean l = this.NavigateTo(this._history[k], true);
+            this._historyIndex = index; // before OnPathChange, whose handlers read HasPrevious/HasNext
+            Boolean navigated = this.NavigateTo(this._history[index], true);
             this._navigatingHistory = false;
-            if (!l)
+            if (!navigated)
             {
-                this._historyIndex = k - 1;
+                this._historyIndex = index - 1;
             }
         }
 
@@ -230,13 +230,13 @@ namespace ZaldeRix.App.CustomControls.FolderNavigator
 
             if (raiseEvents)
             {
-                FolderNavigatorPathChangingEventArgs k = new FolderNavigatorPathChangingEventArgs(this._currentPath, newPath);
+                FolderNavigatorPathChangingEventArgs changing = new FolderNavigatorPathChangingEventArgs(this._currentPath, newPath);
                 if (this._beforePathChange != null)
                 {
-                    this._beforePathChange(this, k);
+                    this._beforePathChange(this, changing);
                 }
 
-                if (k.Cancel)
+                if (changing.Cancel)
                 {
                     return false;
                 }
@@ -281,16 +281,16 @@ namespace ZaldeRix.App.CustomControls.FolderNavigator
             this._rootPathButton.ToolTip = this._currentPath;
             this._rootPathButton.Enabled = this.CanGoUp;
 
-            String l = this._currentPath.TrimEnd(System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar);
-            String m = System.IO.Path.GetFileName(l);
-            this._folderButton.Text = (String.IsNullOrEmpty(m) ? l : m) + StringTable.GetString258();
+            String trimmed = this._currentPath.TrimEnd(System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar);
+            String name = System.IO.Path.GetFileName(trimmed);
+            this._folderButton.Text = (String.IsNullOrEmpty(name) ? trimmed : name) + StringTable.GetString258();
 
             // The folder button is enabled when the current folder has
             // subfolders, or when it cannot be read (its click then shows
             // the access-denied notice).
-            String[] n;
-            Boolean o = this.TryGetSubfolders(this._currentPath, out n, false);
-            this._folderButton.Enabled = !o || (n.Length != 0);
+            String[] subfolders;
+            Boolean listed = this.TryGetSubfolders(this._currentPath, out subfolders, false);
+            this._folderButton.Enabled = !listed || (subfolders.Length != 0);
         }
 
         /// <summary>
@@ -341,25 +341,25 @@ namespace ZaldeRix.App.CustomControls.FolderNavigator
                 return;
             }
 
-            CancelEventArgs k = new CancelEventArgs();
+            CancelEventArgs popup = new CancelEventArgs();
             if (this._beforePathPopup != null)
             {
-                this._beforePathPopup(this, k);
+                this._beforePathPopup(this, popup);
             }
 
-            if (k.Cancel)
+            if (popup.Cancel)
             {
                 return;
             }
 
-            String[] l;
-            if (!this.TryGetSubfolders(this._currentPath, out l, true))
+            String[] subfolders;
+            if (!this.TryGetSubfolders(this._currentPath, out subfolders, true))
             {
                 return;
             }
 
             this._popupMenu.Items.Clear();
-            foreach (String path in FileSystemEntrySorter.SortEntries(l))
+            foreach (String path in FileSystemEntrySorter.SortEntries(subfolders))
             {
                 ToolStripMenuItem menuItem = new ToolStripMenuItem(System.IO.Path.GetFileName(path), FolderNavigatorControl.GetFolderIcon());
                 menuItem.Click += (Object sender, EventArgs e) => this.Path = path;
