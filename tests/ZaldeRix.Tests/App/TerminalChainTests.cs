@@ -3,6 +3,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 using ZaldeRix.App.ClaudeHooks;
 using ZaldeRix.App.CustomControls.Terminal;
@@ -66,6 +67,27 @@ namespace ZaldeRix.Tests.App
             Assert.True(exited.Wait(10000));
             Assert.Equal(0, exitCode);
             Assert.False(session.IsRunning);
+        }
+
+        [Fact]
+        public void TypingWhileTheProcessEndsIsDroppedWithoutAnError()
+        {
+            // Two writers: one waits on the other's write, past the running check, while the
+            // process ends and is released.
+            for (int i = 0; i < 20; i++)
+            {
+                var ending = new ConPtySession();
+                var ended = new ManualResetEventSlim();
+                ending.Exited += code => ended.Set();
+                ending.Start("sh -c true", folder, 80, 24, null);
+                Parallel.For(0, 2, writer =>
+                {
+                    while (!ended.IsSet)
+                    {
+                        ending.Write("x");
+                    }
+                });
+            }
         }
 
         [Fact]
